@@ -1,0 +1,223 @@
+using UnityEngine;
+using CAnimationFramework.CAction;
+
+/// <summary>
+/// Single-ball picker like the practice screen. Here the saved choice is written only when Play
+/// succeeds.
+/// </summary>
+public class BallSelectQuickStrike : MenuItemManager 
+{
+	public GameObject _BallPrefab;
+	public int _BallTextures = 21;
+	public MenuItemButton _UnlockBtn;
+	public TextMesh _TitleTxt;
+	public MenuItemText _BallWeightTxt;
+	
+	public GameObject _BallHolder;
+	public Transform _BallShadow;
+	public MenuItemButton _PlayBtn;
+	
+	public string[] _SpecialText;
+	
+	
+	CActionSet mActionSet = null;
+	Vector3 mOriginalShadowSize = new Vector3(0.0f, 0.0f, 0.0f);
+	
+	GameObject mCurrentBall = null;
+	
+	int miCurrentBall = 0;
+	
+	void Awake()
+	{
+		
+		_BallTextures = Common.BallsAvailable;
+		
+		foreach(MenuItem item in this.gameObject.transform.GetComponentsInChildren<MenuItem>())
+		{
+			item.SetToState("Start");
+		}
+		
+		mOriginalShadowSize = _BallShadow.localScale;
+	}
+
+	// Use this for initialization
+	void Start ()
+	{
+		// Reads the shared player-1 slot. Browsing here does not overwrite it until Play.
+		miCurrentBall = PlayerPrefs.GetInt(Common.BallNo_1, miCurrentBall);
+		
+		CreateBall();
+		
+		DoEntryAnimation();
+	}
+	
+	void CreateBall()
+	{
+		mCurrentBall = Instantiate(_BallPrefab) as GameObject;
+		mCurrentBall.GetComponent<MeshRenderer>().material.mainTexture = Resources.Load(Common.BallTexturePath + miCurrentBall) as Texture;
+		mCurrentBall.transform.position = _BallHolder.transform.position;
+		mCurrentBall.transform.parent = _BallHolder.transform;
+		
+		CheckIfPlayable();
+	}
+	
+	void CheckIfPlayable()
+	{
+		// A missing key reads as 1, which means locked.
+		int buyable = PlayerPrefs.GetInt(Common.BallLocked + miCurrentBall, 1);
+		
+		if (buyable == 1)
+		{
+			_UnlockBtn.gameObject.SetActive(true);
+			_PlayBtn.gameObject.SetActive(false);
+			
+			 _BallWeightTxt.SetText("CLEAR TRICK SHOT " + miCurrentBall + " TO UNLOCK");
+		}	
+		else
+		{
+			_UnlockBtn.gameObject.SetActive(false);
+			_PlayBtn.gameObject.SetActive(true);
+			
+			// The caption array may be shorter than the ball count. Indices past its end get the
+			// default text.
+			if(miCurrentBall < _SpecialText.Length && _SpecialText.Length > 0)
+				_BallWeightTxt.SetText(_SpecialText[miCurrentBall]);
+			else
+				_BallWeightTxt.SetText("LETS DO THIS");
+			
+		}
+	}
+	
+	public override void ButtonClickedName(string strButtonName)
+	{
+		if (strButtonName == "Button_Play")
+		{
+			int buyable = PlayerPrefs.GetInt(Common.BallLocked + miCurrentBall, 1);
+
+			if (buyable == 0)
+			{
+				// Only an unlocked ball is saved. It is written before the game loads so the game
+				// can read it.
+				PlayerPrefs.SetInt(Common.BallNo_1, miCurrentBall);
+				MenuScreenManager gameScreenMenu = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
+		
+				gameScreenMenu.RemoveMenuScreen(this);
+				Register._GamePlayHandler.LoadGame();
+			}
+		}
+		else if (strButtonName == "Button_Back")
+		{
+			MenuScreenManager mainMenu = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
+			
+			mainMenu.LoadScreen("MainMenu", 10.0f);
+			mainMenu.RemoveMenuScreen(this);
+		}
+		else if(strButtonName == "Button_Unlock")
+		{
+		}
+		else if (strButtonName == "Button_Next")
+		{
+			if (mActionSet != null)
+			{
+				CSharedActionsHandler.Instance.StopActionSet(mActionSet);
+				ChangeToNewTexture();
+				mActionSet = null;
+			}
+		    // The texture swap happens in the animation's callback after the shrink, so the index
+		    // change below is what gets shown.
+		    DowBallAnimation();
+		
+			miCurrentBall++;
+			miCurrentBall %= _BallTextures;
+			
+			
+			mCurrentBall.GetComponent<BallRotation>()._TargetBallRotation = new Vector3(-50.0f, -200.0f, -50.0f);
+		}
+		else if (strButtonName == "Button_Previous")
+		{
+			if (mActionSet != null)
+			{
+				CSharedActionsHandler.Instance.StopActionSet(mActionSet);
+				ChangeToNewTexture();
+				mActionSet = null;
+			}
+			DowBallAnimation();
+			
+			miCurrentBall--;
+			
+			if(miCurrentBall < 0 )
+			{
+				// Stepping back from 0 wraps to the last ball.
+				miCurrentBall = _BallTextures - 1;
+			}
+			
+			mCurrentBall.GetComponent<BallRotation>()._TargetBallRotation = new Vector3(50.0f, 200.0f, 50.0f);
+		}
+	}
+	
+	void OnBuy()
+	{
+		OnBuySucceed();		
+	}
+	
+	void OnBuySucceed()
+	{
+		// This marks the current ball unlocked and selects it, then refreshes the buttons.
+		PlayerPrefs.SetInt(Common.BallLocked + miCurrentBall, 0);
+		PlayerPrefs.SetInt(Common.BallNo_1, miCurrentBall);
+		
+		CheckIfPlayable();
+	}
+	
+	void DowBallAnimation()
+	{
+		CScaleTo scaleBallTo = CScaleTo.Scale(mCurrentBall.transform, new Vector3(0.0f, 0.0f, 0.0f), 0.1f);
+		CScaleTo scaleShadowTo = CScaleTo.Scale(_BallShadow, new Vector3(0.0f, 0.0f, 0.0f), 0.1f);
+		
+		CSpawnAction firstAction = CSpawnAction.SpawnWithActions(scaleBallTo, scaleShadowTo );
+			
+		CCallFunc callFunc = CCallFunc.CallBackWith(ChangeToNewTexture);
+		
+		CScaleTo scaleBallTo2 = CScaleTo.Scale(mCurrentBall.transform, _BallPrefab.transform.localScale, 1.0f);
+		CEaseElastic easeBallElastic = CEaseElastic.EaseWith(scaleBallTo2, CAnimationFramework.CAction.EaseType.EaseOut);
+		CScaleTo scaleShadowTo2 = CScaleTo.Scale(_BallShadow, mOriginalShadowSize, 1.0f);
+		CEaseElastic easeShadowElastic = CEaseElastic.EaseWith(scaleShadowTo2, CAnimationFramework.CAction.EaseType.EaseOut);
+		
+		CSpawnAction secondAction = CSpawnAction.SpawnWithActions(easeBallElastic, easeShadowElastic);
+		
+		CCallFunc callFunc2 = CCallFunc.CallBackWith(AnimationComplete);
+		
+		CSequence sequenceAction = CSequence.SequenceWithActions(firstAction,
+			callFunc,
+			secondAction,
+			callFunc2);
+			
+		mActionSet = CActionSet.CreateWithMainAction(sequenceAction, null, eActionUpdateMode.Update, eActionTimeMode.FPSIndependant);
+		CSharedActionsHandler.Instance.RunActionSet(mActionSet);
+	}
+	
+	void ChangeToNewTexture()
+	{
+		mCurrentBall.GetComponent<MeshRenderer>().material.mainTexture = Resources.Load(Common.BallTexturePath + miCurrentBall) as Texture;
+		// Unlike the practice screen, the choice is not saved here. Browsing leaves the stored
+		// ball unchanged.
+		CheckIfPlayable();
+	}
+	
+	void AnimationComplete()
+	{
+		mActionSet = null;
+	}
+	
+	public override void CheckBackButtonPressed()
+	{
+		// Escape is ignored while the screen is animating in or out.
+		if (Input.GetKeyDown(KeyCode.Escape) == true && mbIsAnimating == false)
+		{
+			MenuScreenManager mainMenu = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
+			
+			mainMenu.LoadScreen("MainMenu", 10.0f);
+			mainMenu.RemoveMenuScreen(this);
+		}
+	}
+}

@@ -1,0 +1,365 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Ball Selection.
+/// </summary>
+public class BallSelection : MenuItemManager
+{
+	/// <summary>
+	/// Balls package
+	/// </summary>
+	public Texture[] _goTexArray;
+	/// <summary>
+	/// Title Text
+	/// </summary>
+	public GameObject _goTitleTxt;
+	/// <summary>
+	/// Prefab Ball
+	/// </summary>
+	public GameObject _goBall;
+	/// <summary>
+	/// Player Select
+	/// </summary>
+	public GameObject _goPlayer2Btn;
+	/// <summary>
+	/// Selected circle.
+	/// </summary>
+	public GameObject _goSelectedCircle;
+	/// <summary>
+	/// Lock.
+	/// </summary>
+	public GameObject _goLock;
+	/// <summary>
+	/// Ball list
+	/// </summary>
+	public GameObject[] _goBallArray;
+    /// <summary>
+    /// Flag set
+    /// </summary>
+    private bool mbAcceptClick;
+	/// <summary>
+	/// Mode no
+	/// 1 Practice
+	/// 2 Quick strike
+	/// 3 Pass n Play
+	/// 4 Trick Shot
+	/// </summary>
+	private int miModeNo;
+	/// <summary>
+	/// Selected circle list.
+	/// </summary>
+	private GameObject[] mgoSelectedCircleArray = new GameObject[3];
+	private int miLastSelectedCircle;
+	public int[] miSelectedCircleArray = new int[3];
+	/// <summary>
+	/// Lock list.
+	/// </summary>
+	private List<GameObject> mlsLockList = new List<GameObject>();
+	/// <summary>
+	/// Buy Ball No
+	/// </summary>
+	private int miBuyBallNo;
+
+	private void Start()
+    {
+        mbAcceptClick = false;
+
+        miModeNo = PlayerPrefs.GetInt("ModeNo");
+
+		SetTitle();
+		SetBalls ();
+		SetPlayers ();
+		InitializeSelectedCircle ();
+
+		InitializeBallLock ();
+
+	}
+
+	/// <summary>
+	/// Initialize Ball Lock
+	/// </summary>
+	private void InitializeBallLock()
+	{
+		for (int i = 0; i < _goBallArray.Length; i++) {
+			if (PlayerPrefs.GetInt ("BallLock" + i) == 1) {
+				GameObject goLockClone = Instantiate (_goLock) as GameObject;
+				goLockClone.transform.position = _goBallArray [i].transform.position + _goLock.transform.position;
+				goLockClone.transform.parent = _goBallArray [i].transform;
+				mlsLockList.Add (goLockClone);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Initializes the Selected Circles on the first three balls
+	/// </summary>
+	private void InitializeSelectedCircle()
+	{
+		for (int i = 0; i < 3; i++) {
+			mgoSelectedCircleArray [i] = Instantiate (_goSelectedCircle) as GameObject;
+			mgoSelectedCircleArray [i].transform.position = _goBallArray [i].transform.position;
+			mgoSelectedCircleArray [i].transform.parent = _goBallArray [i].transform;
+
+			miLastSelectedCircle = i;
+			miSelectedCircleArray [i] = i;
+		}
+	}
+
+	/// <summary>
+	/// Sets the selected circle.
+	/// </summary>
+	/// <param name="iVal">Ball No.</param>
+	private void SetSelectedCircle(int iVal)
+	{
+		int iOCCount = 0;
+		for (int i = 0; i < 3; i++) {
+
+			if (miSelectedCircleArray[i] == iVal) {
+				mgoSelectedCircleArray [i].transform.position = _goBallArray [i].transform.position;
+				mgoSelectedCircleArray [i].transform.parent = _goBallArray [i].transform;
+				mgoSelectedCircleArray [i].GetComponent<SpriteRenderer>().enabled = false;
+				miSelectedCircleArray [i] = -1;
+				miLastSelectedCircle = i;
+				return;
+			}
+
+			if (miSelectedCircleArray [i] != -1) {
+				iOCCount = iOCCount + 1;
+			}
+		}
+		Debug.Log (iOCCount);
+		if (iOCCount == 3) {
+			mgoSelectedCircleArray [miLastSelectedCircle].GetComponent<SpriteRenderer> ().enabled = true;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.position = _goBallArray [iVal].transform.position;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.parent = _goBallArray [iVal].transform;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.localScale = Vector3.one;
+			miSelectedCircleArray [miLastSelectedCircle] = iVal;
+		
+		} else if (iOCCount == 2) {
+
+			for (int i = 0; i < 3; i++) {
+				if (miSelectedCircleArray [i] == -1) {
+					miLastSelectedCircle = i;
+				}
+			}
+
+			mgoSelectedCircleArray [miLastSelectedCircle].GetComponent<SpriteRenderer> ().enabled = true;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.position = _goBallArray [iVal].transform.position;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.parent = _goBallArray [iVal].transform;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.localScale = Vector3.one;
+			miSelectedCircleArray [miLastSelectedCircle] = iVal;
+	
+		} else if (iOCCount == 1) {
+			
+			// Set Empty Circle
+			for (int i = 0; i < 3; i++) {
+				if (miSelectedCircleArray [i] == -1) {
+					miLastSelectedCircle = i;
+					break;
+				}
+			}
+			mgoSelectedCircleArray [miLastSelectedCircle].GetComponent<SpriteRenderer> ().enabled = true;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.position = _goBallArray [iVal].transform.position;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.parent = _goBallArray [iVal].transform;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.localScale = Vector3.one;
+			miSelectedCircleArray [miLastSelectedCircle] = iVal;
+
+			for (int i = 0; i < 3; i++) {
+				if (miSelectedCircleArray [i] == -1) {
+					miLastSelectedCircle = i;
+				}
+			}
+		} else if (iOCCount == 0) {
+			
+			miLastSelectedCircle = 0;
+			mgoSelectedCircleArray [miLastSelectedCircle].GetComponent<SpriteRenderer> ().enabled = true;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.position = _goBallArray [iVal].transform.position;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.parent = _goBallArray [iVal].transform;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.localScale = Vector3.one;
+			miSelectedCircleArray [miLastSelectedCircle] = iVal;
+			miLastSelectedCircle = 1;
+		}
+	}
+
+	private void SetPlayers()
+	{
+		if (miModeNo != 3){
+			_goPlayer2Btn.transform.GetChild (0).gameObject.SetActive (false);
+		}
+	}
+
+	/// <summary>
+	/// Button clicked.
+	/// </summary>
+	/// <param name="strButtonName">String button name.</param>
+	public override void ButtonClickedName(string strButtonName)
+	{
+        if (!mbAcceptClick)
+            return;
+
+        Debug.Log ("===Button Clicked Name == " + strButtonName);
+
+        if(strButtonName == "PlayBtn")
+		{
+		}
+
+		else if(strButtonName == "BackBtn")
+		{
+			MenuScreenManager MenuScreenMngr = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
+			MenuScreenMngr.LoadScreen("MainMenu");
+		}
+
+		else if(strButtonName == "BallBtn1")
+		{
+			SetSelectedCircle (0);
+		}
+
+		else if(strButtonName == "BallBtn2")
+		{
+			SetSelectedCircle (1);
+		}
+
+		else if(strButtonName == "BallBtn3")
+		{
+			SetSelectedCircle (2);
+		}	
+
+		else if(strButtonName == "BallBtn4")
+		{
+			if (PlayerPrefs.GetInt ("BallLock3") != 1) {
+				SetSelectedCircle (3);
+			} else {
+				OnBuy (3);
+			}
+		}
+
+		else if(strButtonName == "BallBtn5")
+		{
+			if (PlayerPrefs.GetInt ("BallLock4") != 1) {
+				SetSelectedCircle (4);
+			} else {
+				OnBuy (4);
+			}
+		}
+
+		else if(strButtonName == "BallBtn6")
+		{
+			if (PlayerPrefs.GetInt ("BallLock5") != 1) {
+				SetSelectedCircle (5);
+			} else {
+				OnBuy (5);
+			}		
+		}
+
+		else if(strButtonName == "BallBtn7")
+		{
+			if (PlayerPrefs.GetInt ("BallLock6") != 1) {
+				SetSelectedCircle (6);
+			} else {
+				OnBuy (6);
+			}	
+		}
+
+		else if(strButtonName == "BallBtn8")
+		{
+			if (PlayerPrefs.GetInt ("BallLock7") != 1) {
+				SetSelectedCircle (7);
+			} else {
+				OnBuy (7);
+			}	
+		}
+
+		else if(strButtonName == "BallBtn9")
+		{
+			if (PlayerPrefs.GetInt ("BallLock8") != 1) {
+				SetSelectedCircle (8);
+			} else {
+				OnBuy (8);
+			}	
+		}
+
+	}
+
+	/// <summary>
+	/// Sets the title.
+	/// </summary>
+	private void SetTitle()
+	{
+		switch (miModeNo) {
+		case 1:
+			_goTitleTxt.GetComponent<TextMesh>().text = "PRACTICE";
+			break;
+		case 2 :
+			_goTitleTxt.GetComponent<TextMesh>().text = "QUICK STRIKE";
+			break;
+		case 3 :
+			_goTitleTxt.GetComponent<TextMesh>().text = "PASS N PLAY";
+			break;
+		case 4 :
+			_goTitleTxt.GetComponent<TextMesh>().text = "TRICK SHOT";
+			break;
+		}
+	}
+
+	/// <summary>
+	/// Buy Ball
+	/// </summary>
+	/// <param name="iVal">I value.</param>
+	private void OnBuy(int iVal)
+	{
+		miBuyBallNo = iVal;
+		OnBuySucceed();
+	}
+
+	/// <summary>
+	/// On Buy Succeed
+	/// </summary>
+	private void OnBuySucceed()
+	{
+		PlayerPrefs.SetInt ("BallLock" + miBuyBallNo, 0);
+		DestroyAllBallLock ();
+		InitializeBallLock ();
+	}
+
+	/// <summary>
+	/// Destroys the lock.
+	/// </summary>
+	private void DestroyAllBallLock()
+	{
+		foreach(GameObject go in mlsLockList)
+		{
+			Destroy (go);
+		}
+	}
+
+	/// <summary>
+	/// Sets the balls.
+	/// </summary>
+	private void SetBalls()
+	{
+		for (int i = 0; i < 9; i++) {
+			// Clone Ball
+			GameObject goBall = Instantiate (_goBall) as GameObject;
+			goBall.transform.position = _goBallArray [i].transform.position;
+
+			// Set Ball Image
+			goBall.GetComponent<MeshRenderer> ().material.mainTexture = _goTexArray [i];
+
+			goBall.transform.parent = _goBallArray [i].transform;
+		}	
+	}
+
+    /// <summary>
+    /// Flags when entry animation is complete
+    /// </summary>
+    public override void OnEntryAnimCompleted()
+    {
+        mbAcceptClick = true;
+    }
+
+    public override void OnExitAnimCompleted()
+    {
+        base.OnExitAnimCompleted();
+    }
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Plain class with no update of its own; its owner must call CustomUpdate every frame.
+/// </summary>
+public class PinsObserver
+{
+	public PinSetter _PinSetter;
+	public PinSetterCollectionTrigger _Collector;
+	
+	System.Action mPinsSettledCallback;
+
+	bool mbChecking = false;
+	List<Pin> mPinList;
+	float mfCount = 0f;
+	float mfObserveDuration = 1f;
+	int checkCount = 0;
+	public void CheckIfPinsHaveSettled(List<Pin> pins, System.Action callback, float observeDuration)
+	{
+		mPinList = pins;
+		mPinsSettledCallback = callback;
+		mfObserveDuration = observeDuration;
+		mbChecking = true;
+		mfCount = 0f;
+	}
+	public void CustomUpdate()
+	{
+		// The grace period counts up with frame time before any pin is checked, after which every
+		// frame rechecks until all pins pass.
+		if(mbChecking == true)
+		{
+			if(mfCount < mfObserveDuration)
+			{
+				mfCount += Time.deltaTime;
+			}
+			else
+			{
+				bool tbStop = true;
+				for(int i = 0; i < mPinList.Count; ++i)
+				{
+					// The loop does not stop early, so every pin is checked on each pass.
+					if(!CheckIfPinIsSettledOrCollected(mPinList[i]))
+					{
+						tbStop = false;
+					}
+				}
+				if(tbStop == true)
+				{
+					mbChecking = false;
+					mPinsSettledCallback();
+				}
+			}
+		}
+	}
+	/// <summary>
+	/// A pin passes when it is collected, sleeping or has its component disabled.
+	/// </summary>
+	public bool CheckIfPinIsSettledOrCollected(Pin tPin)
+	{
+		bool t_tbStop = false;
+		if(tPin._Collected == true)
+		{
+			t_tbStop = true;
+		}
+		else if(tPin._IsSleeping == true)
+		{
+			t_tbStop = true;
+		}
+		else if(tPin.enabled == false)
+		{
+			t_tbStop = true;
+		}
+		return t_tbStop;
+	}
+}

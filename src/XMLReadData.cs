@@ -1,0 +1,87 @@
+using UnityEngine;
+using System.Xml;
+
+
+public class XMLReadData : MonoBehaviour 
+{
+	public TextAsset textXML;
+	
+	/// <summary>
+	/// Loads the bundled "xmlsave" resource and creates each Element of the node whose LevelNumber
+	/// attribute matches levelNumber.
+	/// </summary>
+	public  void ReadXmlData(TrickShotHandler handler, int levelNumber) 
+	{
+
+		TextAsset txtAsset = (TextAsset)Resources.Load("xmlsave", typeof(TextAsset));
+		XmlDocument xmlDoc = new XmlDocument();
+		// Disables external entity and DTD resolution while parsing the bundled text.
+		xmlDoc.XmlResolver = null;
+		xmlDoc.LoadXml(txtAsset.text);
+				
+		XmlNode xns = xmlDoc.DocumentElement;
+		XmlNodeList nodelist = xns.ChildNodes;
+	
+		XmlNode leveldata = null;
+		for(int i=0;i<nodelist.Count;i++)
+		{
+			XmlNode node = nodelist[i];
+			
+			// Every child of the root needs a LevelNumber attribute or this throws; if several
+			// match, the last one wins.
+			if(node.Attributes["LevelNumber"].Value == string.Empty + levelNumber)
+			{
+				leveldata = node;
+			}
+		}
+				
+		if(leveldata != null)
+		{
+			XmlNode objectData = leveldata;
+			
+			// The level node's first child is handled separately because the loop below looks only
+			// at next siblings.
+			if(objectData.FirstChild.Name == "Element")
+			{
+				XmlAttributeCollection Attr = GetAttributes(objectData.FirstChild);
+				string name      = Attr.GetNamedItem("Name").Value;
+				// float.Parse uses the current culture, so a device using a comma as decimal
+				// separator can read the coordinates differently.
+				Vector3 pos = new Vector3(float.Parse(Attr.GetNamedItem("x").Value), 
+				                            float.Parse(Attr.GetNamedItem("y").Value), 
+				                            float.Parse(Attr.GetNamedItem("z").Value)) ;		
+					
+				objectData = objectData.FirstChild;
+					
+				handler.CreateObject(name,pos);
+			}
+
+			// Walks the remaining siblings, skipping anything not named Element.
+			while(objectData.NextSibling!=null)
+			{
+				if(objectData.NextSibling.Name == "Element")
+				{
+					XmlAttributeCollection Attr = GetAttributes(objectData.NextSibling);
+					string name      = Attr.GetNamedItem("Name").Value;
+					Vector3 pos = new Vector3(float.Parse(Attr.GetNamedItem("x").Value), 
+																  float.Parse(Attr.GetNamedItem("y").Value), 
+																  float.Parse(Attr.GetNamedItem("z").Value)) ;		
+					
+					objectData = objectData.NextSibling;
+					
+					handler.CreateObject(name,pos);
+				}
+				else
+				{
+					objectData = objectData.NextSibling;
+				}
+			}
+		}
+	}
+		
+	XmlAttributeCollection GetAttributes (XmlNode node)
+	{
+		XmlAttributeCollection Attr = node.Attributes;
+		return Attr;
+	}	
+}
