@@ -17,6 +17,11 @@ public class DisplayLogo : MenuItemManager
 		}
 	}
 	
+	void Start()
+	{
+		DowLogoAnimation();
+	}
+	
 	void DowLogoAnimation()
 	{
 		Vector3 tempScale = _Logo.transform.localScale;

@@ -17,7 +17,7 @@ public class MenuItem : MonoBehaviour {
 	/// Returns how many animations were started, at most 1 here. callBack is only passed on when a
 	/// MenuItemAnimation is attached.
 	/// </summary>
-	public virtual int AnimationTo( string animationName, Action callBack )
+	public virtual int AnimationTo( string animationName, Action callBack = null )
 	{
 		int numberOfAnimatingAnimations = 0;
 		

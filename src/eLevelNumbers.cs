@@ -1,0 +1,7 @@
+/// <summary>
+/// Trick shot level names for the XmlSaveData editor tool.
+/// </summary>
+public enum eLevelNumbers
+{
+	Level_1
+}
