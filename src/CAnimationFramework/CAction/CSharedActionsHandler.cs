@@ -7,11 +7,11 @@ namespace CAnimationFramework.CAction
     /// Ticks every running action set. Created on first use on its own object that is kept
     /// across scene loads.
     /// Time per tick:
-    /// - Update sets, FPSDependant: one animation frame, 1 / frame rate (30 unless
-    ///   SetAnimationFrameRate says otherwise), scaled by Time.timeScale, so 0 stops them.
-    /// - Update sets, FPSIndependant: Time.unscaledDeltaTime, so they run while paused.
-    /// - FixedUpdate sets, either mode: the fixed step, Time.fixedDeltaTime. Fixed steps happen
-    ///   only for scaled time that passes, so these follow the game's clock and stop while paused.
+    /// - FPSDependant: one animation frame, 1 / frame rate (30 unless SetAnimationFrameRate says
+    ///   otherwise), scaled by Time.timeScale, so 0 stops them; a FixedUpdate set takes one such
+    ///   frame per fixed step.
+    /// - FPSIndependant: Time.unscaledDeltaTime, so they run while paused (a FixedUpdate set: the
+    ///   fixed step).
     /// Sets run by a callback during a tick get their first tick on the next one.
     /// </summary>
     public class CSharedActionsHandler : MonoBehaviour
@@ -121,15 +121,15 @@ namespace CAnimationFramework.CAction
 
         private float getDeltaFor(CActionSet pActionSet)
         {
+            if (pActionSet.TimeMode == eActionTimeMode.FPSDependant)
+            {
+                return Time.timeScale / miFrameRate;
+            }
             if (pActionSet.UpdateMode == eActionUpdateMode.FixedUpdate)
             {
                 return Time.fixedDeltaTime;
             }
-            if (pActionSet.TimeMode == eActionTimeMode.FPSIndependant)
-            {
-                return Time.unscaledDeltaTime;
-            }
-            return Time.timeScale / miFrameRate;
+            return Time.unscaledDeltaTime;
         }
     }
 }
