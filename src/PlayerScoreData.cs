@@ -241,9 +241,14 @@ public class PlayerScoreData
 		}
 		else if(_CurrentChanceNumber == 2)		//Only For last Frame for Remaining Pins
 		{
-			// Third roll in the last frame counts from a full rack and goes to _BonusScore,
-			// outside the frame array.
+			// Third roll in the last frame counts from the rack it is rolled at (a full one, or the
+			// pins left by a strike and a lesser second roll) and goes to _BonusScore, outside the
+			// frame array.
 			int downedPins = miTotalPins - remainingPins.Count;
+			if(_FrameScores[_CurrentFrameNumber]._ScoreChance1 == 10 && _FrameScores[_CurrentFrameNumber]._ScoreChance2 < 10)
+			{
+				downedPins -= _FrameScores[_CurrentFrameNumber]._ScoreChance2;
+			}
 			_BonusScore = downedPins;
 				
 			EvaluatePreviousPendingScore(downedPins,_CurrentFrameNumber);
