@@ -32,7 +32,7 @@ public class BallSelect : MenuItemManager
 	
 	void Start () 
 	{
-		miCurrentBall = PlayerPrefs.GetInt("BallNo",miCurrentBall);	// gets saved ball from previous uses
+		miCurrentBall = PlayerPrefs.GetInt(Common.BallNo_1,miCurrentBall);	// gets saved ball from previous uses
 		CreateBall();
 		base.DoEntryAnimation();
 	}
@@ -44,13 +44,13 @@ public class BallSelect : MenuItemManager
 		mCurrentBall.transform.position = _BallHolder.transform.position;
 		mCurrentBall.transform.parent = _BallHolder.transform;
 		
-		if(PlayerPrefs.GetInt("BallLock"+miCurrentBall) == 1)
+		if(PlayerPrefs.GetInt(Common.BallLocked+miCurrentBall) == 1)
 		{
 			_UnlockBtn.SetDisabled(false);
 		}
 		else
 		{
-			PlayerPrefs.SetInt("BallNo",miCurrentBall);
+			PlayerPrefs.SetInt(Common.BallNo_1,miCurrentBall);
 			_UnlockBtn.SetDisabled(true);
 		}
 		_BallWeightTxt.SetText(string.Empty+ (miCurrentBall+6) + " lbs");
@@ -60,7 +60,7 @@ public class BallSelect : MenuItemManager
 	{
 		if(strButtonName == "PlayBtn")
 		{
-			if(PlayerPrefs.GetInt("BallLock"+miCurrentBall,1) == 0)
+			if(PlayerPrefs.GetInt(Common.BallLocked+miCurrentBall,1) == 0)
 			{
 				//load the game hud on another screen
 				MenuScreenManager tManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
@@ -126,7 +126,7 @@ public class BallSelect : MenuItemManager
 
 	private void OnBuySucceed()
 	{
-		PlayerPrefs.SetInt("BallLock"+miCurrentBall, 0);
+		PlayerPrefs.SetInt(Common.BallLocked+miCurrentBall, 0);
 		_UnlockBtn.SetDisabled(true);
 	}
 
@@ -152,8 +152,8 @@ public class BallSelect : MenuItemManager
 	{
 		mCurrentBall.GetComponent<MeshRenderer>().material.mainTexture = Resources.Load("BallTextures/Ball" + miCurrentBall) as Texture;
 
-		PlayerPrefs.SetInt("BallNo",miCurrentBall);
-		if(PlayerPrefs.GetInt("BallLock"+miCurrentBall) == 1)
+		PlayerPrefs.SetInt(Common.BallNo_1,miCurrentBall);
+		if(PlayerPrefs.GetInt(Common.BallLocked+miCurrentBall) == 1)
 		{
 			_UnlockBtn.SetDisabled(false);
 		}

@@ -73,7 +73,7 @@ public class BallSelection : MenuItemManager
 		InitializeSelectedCircle ();
 
 		InitializeBallLock ();
-
+		DoEntryAnimation ();
 	}
 
 	/// <summary>
@@ -82,7 +82,7 @@ public class BallSelection : MenuItemManager
 	private void InitializeBallLock()
 	{
 		for (int i = 0; i < _goBallArray.Length; i++) {
-			if (PlayerPrefs.GetInt ("BallLock" + i) == 1) {
+			if (PlayerPrefs.GetInt (Common.BallLocked + i) == 1) {
 				GameObject goLockClone = Instantiate (_goLock) as GameObject;
 				goLockClone.transform.position = _goBallArray [i].transform.position + _goLock.transform.position;
 				goLockClone.transform.parent = _goBallArray [i].transform;
@@ -227,7 +227,7 @@ public class BallSelection : MenuItemManager
 
 		else if(strButtonName == "BallBtn4")
 		{
-			if (PlayerPrefs.GetInt ("BallLock3") != 1) {
+			if (PlayerPrefs.GetInt (Common.BallLocked + 3) != 1) {
 				SetSelectedCircle (3);
 			} else {
 				OnBuy (3);
@@ -236,7 +236,7 @@ public class BallSelection : MenuItemManager
 
 		else if(strButtonName == "BallBtn5")
 		{
-			if (PlayerPrefs.GetInt ("BallLock4") != 1) {
+			if (PlayerPrefs.GetInt (Common.BallLocked + 4) != 1) {
 				SetSelectedCircle (4);
 			} else {
 				OnBuy (4);
@@ -245,7 +245,7 @@ public class BallSelection : MenuItemManager
 
 		else if(strButtonName == "BallBtn6")
 		{
-			if (PlayerPrefs.GetInt ("BallLock5") != 1) {
+			if (PlayerPrefs.GetInt (Common.BallLocked + 5) != 1) {
 				SetSelectedCircle (5);
 			} else {
 				OnBuy (5);
@@ -254,7 +254,7 @@ public class BallSelection : MenuItemManager
 
 		else if(strButtonName == "BallBtn7")
 		{
-			if (PlayerPrefs.GetInt ("BallLock6") != 1) {
+			if (PlayerPrefs.GetInt (Common.BallLocked + 6) != 1) {
 				SetSelectedCircle (6);
 			} else {
 				OnBuy (6);
@@ -263,7 +263,7 @@ public class BallSelection : MenuItemManager
 
 		else if(strButtonName == "BallBtn8")
 		{
-			if (PlayerPrefs.GetInt ("BallLock7") != 1) {
+			if (PlayerPrefs.GetInt (Common.BallLocked + 7) != 1) {
 				SetSelectedCircle (7);
 			} else {
 				OnBuy (7);
@@ -272,7 +272,7 @@ public class BallSelection : MenuItemManager
 
 		else if(strButtonName == "BallBtn9")
 		{
-			if (PlayerPrefs.GetInt ("BallLock8") != 1) {
+			if (PlayerPrefs.GetInt (Common.BallLocked + 8) != 1) {
 				SetSelectedCircle (8);
 			} else {
 				OnBuy (8);
@@ -317,7 +317,7 @@ public class BallSelection : MenuItemManager
 	/// </summary>
 	private void OnBuySucceed()
 	{
-		PlayerPrefs.SetInt ("BallLock" + miBuyBallNo, 0);
+		PlayerPrefs.SetInt (Common.BallLocked + miBuyBallNo, 0);
 		DestroyAllBallLock ();
 		InitializeBallLock ();
 	}
