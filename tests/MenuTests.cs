@@ -63,25 +63,18 @@ public class MenuTests
 		Assert.NotNull(World.Screen<MainMenu>("MainMenu"));
 		Assert.Equal(0, PlayerPrefs.GetInt("ModeNo"));
 
-		PlayerPrefs.SetInt("Tutorial", 0);
-		World.Tap("Button_QuickStrike");
-		Assert.Null(World.Screen<MainMenu>("MainMenu"));
-		Assert.Equal("QUICK STRIKE", World.Screen<BallSelectQuickStrike>("BallSelectQuickStrike")._TitleTxt.text);
-		Assert.Equal(2, PlayerPrefs.GetInt("ModeNo"));
-		World.Tap("Button_Back");
-
-		World.Tap("Button_Practice");
-		Assert.Equal("PRACTICE", World.Screen<BallSelectQuickStrike>("BallSelectQuickStrike")._TitleTxt.text);
-		Assert.Equal(1, PlayerPrefs.GetInt("ModeNo"));
-		World.Tap("Button_Back");
-
-		string[,] modes = { { "Button_PassNPlay", "BallSelectPassAndPlay", "3" }, { "Button_TrickShot", "TrickShotLevelSelection", "4" }, { "Button_Credits", "Credits", "4" } };
-		for (int i = 0; i < modes.GetLength(0); i++)
+		PlayerPrefs.SetInt("Tutorial", 0); // as the first score shown in play writes it; read when the menu comes back
+		var jobs = new[] { ("Button_QuickStrike", "BallSelectQuickStrike", 2), ("Button_Practice", "BallSelectQuickStrike", 1),
+			("Button_PassNPlay", "BallSelectPassAndPlay", 3), ("Button_TrickShot", "TrickShotLevelSelection", 4), ("Button_Credits", "Credits", 0) };
+		foreach (var (button, screen, mode) in jobs)
 		{
-			World.Tap(modes[i, 0]);
-			Assert.NotNull(World.Screen<MenuItemManager>(modes[i, 1]));
+			PlayerPrefs.SetInt("ModeNo", 0);
+			World.Tap(button);
+			Assert.NotNull(World.Screen<MenuItemManager>(screen));
 			Assert.Null(World.Screen<MainMenu>("MainMenu"));
-			Assert.Equal(int.Parse(modes[i, 2]), PlayerPrefs.GetInt("ModeNo"));
+			Assert.Equal(mode, PlayerPrefs.GetInt("ModeNo"));
+			if (screen == "BallSelectQuickStrike")
+				Assert.Equal(mode == 1 ? "PRACTICE" : "QUICK STRIKE", World.Screen<BallSelectQuickStrike>(screen)._TitleTxt.text);
 			World.Back();
 		}
 	}
@@ -212,7 +205,7 @@ public class MenuTests
 	public void LevelPickerPagesAndStartsTheChosenTrickShot()
 	{
 		StartPastTutorial();
-		PlayerPrefs.SetInt(Common.UnlockedLevelNumber, 12);
+		PlayerPrefs.SetInt(Common.UnlockedLevelNumber, 12); // as clearing trick shots leaves it
 		World.Tap("Button_TrickShot");
 		Assert.True(Button("Button_Tab1")._IsDisabled);
 		Assert.True(Button("Button_Left")._IsDisabled);
@@ -269,7 +262,7 @@ public class MenuTests
 	public void BallSelectBrowsesWithTheGamesLocksAndPlaysTheChosenBall()
 	{
 		World.StartGameScene();
-		World.Tap("Button_QuickStrike");
+		World.Tap("Button_QuickStrike"); // leaves ModeNo 2, the mode Play starts
 		World.Tap("Button_Back");
 		Open<BallSelect>("BallSelect");
 		Assert.Equal("6 lbs", Text("BallText"));
