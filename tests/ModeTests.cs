@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>Playing: Practice, Pass and Play, pausing on every HUD, and skipping to the next ball.</summary>
 public class ModeTests
 {
-	static readonly int[] All = { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 };
+	static readonly int[] All = { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 }, None = { };
 	static readonly string[] PassAndPlay = { "Button_PassNPlay", "Button_Action_1", "Button_Action_2" };
 	static readonly Vector3 PlayView = new Vector3(0, 0.61f, -1.4f);
 
@@ -44,19 +44,23 @@ public class ModeTests
 		Engine.Step(World.Frame);
 	}
 
-	/// <summary>A tap on the screen's corner, where no button is.</summary>
-	static void TapOffButtons() { Press(new Vector3(10, 10, 0)); }
+	/// <summary>A tap on the screen's corner, where no button is: it skips straight to the next ball.</summary>
+	static void Skip()
+	{
+		Press(new Vector3(10, 10, 0));
+		Assert.Equal(0f, Ball.position.z);
+	}
 
 	/// <summary>
-	/// Waits for the ball to grow in, swipes it straight down the lane (it takes pins 0, 1, 2, 4, 7 and 8), pushes
-	/// the given pins into the pit as a hit would, and waits for the result.
+	/// Waits for the ball to grow in, swipes it up the screen and dx to the side (straight, it takes pins 0, 1, 2, 4,
+	/// 7 and 8; at dx 50 it passes them all), pushes the given pins into the pit as a hit would, and waits for the result.
 	/// </summary>
-	static void Bowl(params int[] knock)
+	static void Bowl(float dx, params int[] knock)
 	{
 		Until(() => Ball != null && Ball.position.z == 0f);
 		World.Wait(1.1f);
 		Pin[] pins = Lane(Mode._CurrentPlayer).GetPins().ToArray();
-		World.Swipe("Ball", 0, 300);
+		World.Swipe("Ball", dx, 300);
 		foreach (int pin in knock)
 			pins[pin].GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 12);
 		Until(() => Shown("TapToSkip") || World.Screen<GameOverPassAndPlay>("GameOverPassAndPlay") != null);
@@ -66,26 +70,28 @@ public class ModeTests
 	public void PracticeCheersEachBallAndEndsTheFrameOnAStrikeOrTheSecondBallWithoutScoring()
 	{
 		Play("Button_Practice", "Button_Play");
-		Bowl();
-		Assert.Contains(Cheer(), new[] { "Great", "Nice" });
-		TapOffButtons();
-		Assert.Equal(4, Lane(0).GetUnFallenPins().Count);
-
-		Bowl();
+		Bowl(50);
 		Assert.Equal("Miss", Cheer());
-		TapOffButtons();
+		Skip();
 		Assert.Equal(10, Lane(0).GetUnFallenPins().Count);
 
-		Bowl(All);
+		Bowl(0);
+		Assert.Contains(Cheer(), new[] { "Great", "Nice" });
+		Skip();
+		Assert.Equal(10, Lane(0).GetUnFallenPins().Count);
+
+		Bowl(0, All);
 		Assert.Equal("Strike", Cheer());
-		TapOffButtons();
+		Skip();
 		Assert.Equal(10, Lane(0).GetUnFallenPins().Count);
 
-		Bowl();
-		TapOffButtons();
-		Bowl(3, 5, 6, 9);
+		Bowl(0);
+		Assert.Contains(Cheer(), new[] { "Great", "Nice" });
+		Skip();
+		Assert.Equal(4, Lane(0).GetUnFallenPins().Count);
+		Bowl(0, 3, 5, 6, 9);
 		Assert.Equal("Spare", Cheer());
-		TapOffButtons();
+		Skip();
 		Assert.Equal(10, Lane(0).GetUnFallenPins().Count);
 		Assert.Equal(0, ScoreKeeper.Instance.GetScoreDataForPlayer(0).GetTotalScore());
 		Assert.Equal(0, ScoreKeeper.Instance.GetScoreDataForPlayer(0)._CurrentFrameNumber);
@@ -104,31 +110,32 @@ public class ModeTests
 		Play(PassAndPlay);
 		HUDPassAndPlay hud = World.Screen<HUDPassAndPlay>("HUDPassAndPlay");
 		Transform[] spawns = { Register._GamePlayHandler._SpawnPoint._PlayerPosition1, Register._GamePlayHandler._SpawnPoint._PlayerPosition2 };
+		Until(() => Ball != null);
 		for (int frame = 0; frame < 10; frame++)
 		{
 			for (int player = 0; player < 2; player++)
 			{
-				Until(() => Ball != null && Ball.position.z == 0f);
-				Assert.Equal(player, Mode._CurrentPlayer);
-				Assert.Equal(spawns[player].position.x, Ball.position.x);
-				Assert.Equal(spawns[player].position.x + PlayView.x, Camera.main.transform.position.x);
-				// Player 1 strikes in frames 1 to 9; player 2 leaves 4 pins twice in frame 1; both do so in frame 10.
-				if (frame < 9 && (frame > 0 || player == 0))
+				// Player 1 strikes throughout (two more balls in frame 10): 300; player 2 leaves 4 pins twice in
+				// frames 1 and 10 and strikes in between: 234.
+				int[][] balls = frame == 9 && player == 0 ? new[] { All, All, All }
+					: frame < 9 && (frame > 0 || player == 0) ? new[] { All } : new[] { None, None };
+				foreach (int[] knock in balls)
 				{
-					Bowl(All);
-				}
-				else
-				{
-					Bowl();
-					Assert.Equal("Player" + (player + 1), hud._ScoreCard._PlayerName.text);
-					TapOffButtons();
-					Bowl();
-				}
-				if (frame < 9 || player == 0)
-				{
+					Assert.Equal(player, Mode._CurrentPlayer);
+					Assert.Equal(spawns[player].position.x, Ball.position.x);
+					Assert.Equal(spawns[player].position.x, Camera.main.transform.position.x);
+					Bowl(0, knock);
+					if (World.Screen<GameOverPassAndPlay>("GameOverPassAndPlay") != null)
+						break;
 					Assert.Equal("Player" + (player + 1), hud._ScoreCard._PlayerName.text);
 					Assert.True(hud._ScoreCardBG.transform.lossyScale.x > 0.5f);
-					TapOffButtons();
+					if (frame == 0 && player == 0)
+					{
+						// The first hand-over runs to the camera's move ("FocusPlay2") over to the second lane.
+						Until(() => Camera.main.transform.position.z < 4f);
+						Assert.True(Camera.main.transform.position.x > 1f);
+					}
+					Skip();
 				}
 			}
 		}
@@ -136,7 +143,7 @@ public class ModeTests
 		GameOverPassAndPlay over = World.Screen<GameOverPassAndPlay>("GameOverPassAndPlay");
 		Assert.Null(World.Screen<HUDPassAndPlay>("HUDPassAndPlay"));
 		Assert.Equal("PLAYER 1", over._ScoreText.text);
-		Assert.Equal(new[] { "Player1", "258", "Player2", "234" },
+		Assert.Equal(new[] { "Player1", "300", "Player2", "234" },
 			new[] { over._ScoreCard1._PlayerName.text, over._ScoreCard1._FrameScoreTextArray[9].text, over._ScoreCard2._PlayerName.text, over._ScoreCard2._FrameScoreTextArray[9].text });
 		Assert.Contains((CSocialHandler.ACHIEVEMENT_31, 100.0), Social.ReportedProgress);
 	}
@@ -242,13 +249,12 @@ public class ModeTests
 	public void ATapOffTheButtonsSkipsThePinSetterOrTheCameraMoveToTheNextBall()
 	{
 		Play("Button_Practice", "Button_Play");
-		Bowl();
+		Bowl(0);
 		Pin[] standing = Lane(0).GetUnFallenPins().ToArray();
 		Vector3[] places = standing.Select(pin => pin.transform.position).ToArray();
 		World.Wait(1f);
 		Assert.NotEqual(0.7f, GameObject.Find("PinFrame").transform.localPosition.y);
-		TapOffButtons();
-		Assert.Equal(0f, Ball.position.z);
+		Skip();
 		Assert.Equal(PlayView, Camera.main.transform.position);
 		Assert.Equal(0.7f, GameObject.Find("PinFrame").transform.localPosition.y);
 		Assert.Equal(standing, Lane(0).GetPins().Where(pin => pin.gameObject.activeInHierarchy));
@@ -258,12 +264,11 @@ public class ModeTests
 		Assert.False(Shown("TapToSkip"));
 
 		// The pin setter runs its course this time; the tap comes during the camera move back to the lane.
-		Bowl();
+		Bowl(0);
 		Until(() => Camera.main.transform.position.z < 8f);
 		Assert.True(Shown("TapToSkip"));
-		TapOffButtons();
+		Skip();
 		Assert.Equal(PlayView, Camera.main.transform.position);
-		Assert.Equal(0f, Ball.position.z);
 		Assert.Equal(10, Lane(0).GetPins().Count(pin => pin.gameObject.activeInHierarchy && !pin._Collected));
 	}
 }
