@@ -109,6 +109,7 @@ public class ModeTests
 	{
 		Play(PassAndPlay);
 		HUDPassAndPlay hud = World.Screen<HUDPassAndPlay>("HUDPassAndPlay");
+		// Each on their own lane from their own spawn point, with the ball the select screen gave them (0 and 1).
 		Transform[] spawns = { Register._GamePlayHandler._SpawnPoint._PlayerPosition1, Register._GamePlayHandler._SpawnPoint._PlayerPosition2 };
 		Until(() => Ball != null);
 		for (int frame = 0; frame < 10; frame++)
@@ -123,6 +124,7 @@ public class ModeTests
 				{
 					Assert.Equal(player, Mode._CurrentPlayer);
 					Assert.Equal(spawns[player].position.x, Ball.position.x);
+					Assert.Equal("Ball" + player, Ball.GetComponent<MeshRenderer>().material.mainTexture.name);
 					Assert.Equal(spawns[player].position.x, Camera.main.transform.position.x);
 					Bowl(0, knock);
 					if (World.Screen<GameOverPassAndPlay>("GameOverPassAndPlay") != null)
@@ -232,10 +234,15 @@ public class ModeTests
 			if (hud == "GameplayHUD")
 				World.Main.RemoveMenuScreen("HUDPassAndPlay");
 			Assert.NotNull(World.Main.GetActiveMenuItemManager(hud));
-			Until(() => Ball != null && Ball.localScale.x == 0.22f);
+			Until(() => Ball != null);
 
-			World.Wait(0.5f);
-			World.Tap("Button_Pause");
+			// Paused while the ball grows in: it stops growing.
+			World.Wait(0.4f);
+			Press(Program.ScreenPointOf("Button_Pause"));
+			float scale = Ball.localScale.x;
+			World.Wait(1f);
+			Assert.NotEqual(0.22f, scale);
+			Assert.Equal(scale, Ball.localScale.x);
 			World.Tap("Button_Menu");
 			Assert.Equal(1f, Time.timeScale);
 			Assert.NotNull(World.Screen<MainMenu>("MainMenu"));
@@ -252,8 +259,11 @@ public class ModeTests
 		Bowl(0);
 		Pin[] standing = Lane(0).GetUnFallenPins().ToArray();
 		Vector3[] places = standing.Select(pin => pin.transform.position).ToArray();
-		World.Wait(1f);
-		Assert.NotEqual(0.7f, GameObject.Find("PinFrame").transform.localPosition.y);
+		// The pause button is away while the pins are set: the back key does nothing.
+		World.Wait(0.5f);
+		World.Back();
+		Assert.Null(World.Main.GetActiveMenuItemManager("PausePractice"));
+		Assert.All(standing, pin => Assert.True(pin.GetComponent<Rigidbody>().isKinematic));
 		Skip();
 		Assert.Equal(PlayView, Camera.main.transform.position);
 		Assert.Equal(0.7f, GameObject.Find("PinFrame").transform.localPosition.y);
