@@ -94,10 +94,10 @@ public class GameOverPassAndPlay : MenuItemManager {
 	void SetScores()
 	{
 		PlayerScoreData score1 = ScoreKeeper.Instance.GetScoreDataForPlayer(0);
-		_ScoreCard1.UpdateScoresWith(score1, 1);
+		_ScoreCard1.UpdateScoresWith(score1, 0);
 		
 		PlayerScoreData score2 = ScoreKeeper.Instance.GetScoreDataForPlayer(1);
-		_ScoreCard2.UpdateScoresWith(score2, 2);
+		_ScoreCard2.UpdateScoresWith(score2, 1);
 
 		int score1Num = score1.GetTotalScore ();
 		int score2Num = score2.GetTotalScore ();

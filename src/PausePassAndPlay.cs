@@ -102,11 +102,10 @@ public class PausePassAndPlay : MenuItemManager
 	void SetScores()
 	{
 		PlayerScoreData data = ScoreKeeper.Instance.GetScoreDataForPlayer(0);
-		// Player indices 0 and 1 are passed to the cards as numbers 1 and 2.
-		_ScoreCard1.UpdateScoresWith(data,1);
+		_ScoreCard1.UpdateScoresWith(data,0);
 		
 		PlayerScoreData data1 = ScoreKeeper.Instance.GetScoreDataForPlayer(1);
-		_ScoreCard2.UpdateScoresWith(data1,2);
+		_ScoreCard2.UpdateScoresWith(data1,1);
 	}
 	public override void CheckBackButtonPressed()
 	{

@@ -119,8 +119,6 @@ public class PauseQuickStrike : MenuItemManager
 	void SetScores(int playerNumber)
 	{
 		PlayerScoreData data = ScoreKeeper.Instance.GetScoreDataForPlayer(playerNumber);
-		// Here the zero-based index is passed to the card as it is, unlike Pass and Play, which
-		// passes 1 and 2.
 		_ScoreCard.UpdateScoresWith(data,playerNumber);
 	}
 	public override void CheckBackButtonPressed()
