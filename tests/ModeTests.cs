@@ -145,8 +145,8 @@ public class ModeTests
 		GameOverPassAndPlay over = World.Screen<GameOverPassAndPlay>("GameOverPassAndPlay");
 		Assert.Null(World.Screen<HUDPassAndPlay>("HUDPassAndPlay"));
 		Assert.Equal("PLAYER 1", over._ScoreText.text);
-		Assert.Equal(new[] { "Player1", "300", "Player2", "234" },
-			new[] { over._ScoreCard1._PlayerName.text, over._ScoreCard1._FrameScoreTextArray[9].text, over._ScoreCard2._PlayerName.text, over._ScoreCard2._FrameScoreTextArray[9].text });
+		Assert.Equal(new[] { "Player1 1 300", "Player2 2 234" }, new[] { over._ScoreCard1, over._ScoreCard2 }.Select(card =>
+			card._PlayerName.text + " " + card._PlayerNumber.text + " " + card._FrameScoreTextArray[9].text));
 		Assert.Contains((CSocialHandler.ACHIEVEMENT_31, 100.0), Social.ReportedProgress);
 	}
 
@@ -168,7 +168,7 @@ public class ModeTests
 
 	static string Cards(string pause)
 	{
-		return string.Join(" ", World.Main.GetActiveMenuItemManager(pause).GetComponentsInChildren<ScoreCard>().Select(card => card._PlayerName.text));
+		return string.Join(" ", World.Main.GetActiveMenuItemManager(pause).GetComponentsInChildren<ScoreCard>().Select(card => card._PlayerName.text + "/" + card._PlayerNumber.text));
 	}
 
 	[Fact]
@@ -177,10 +177,10 @@ public class ModeTests
 		var huds = new[]
 		{
 			("HUDPractice", "PausePractice", new[] { "Button_Practice", "Button_Play" }, "", ""),
-			("HUDQuickStrike", "PauseQuickStrike", new[] { "Button_QuickStrike", "Button_Play" }, "Player1", "Player1"),
-			("HUDPassAndPlay", "PausePassAndPlay", PassAndPlay, "Player1 Player2", ""),
+			("HUDQuickStrike", "PauseQuickStrike", new[] { "Button_QuickStrike", "Button_Play" }, "Player1/1", "Player1/1"),
+			("HUDPassAndPlay", "PausePassAndPlay", PassAndPlay, "Player1/1 Player2/2", ""),
 			("HUDTrickShot", "PauseTrickShot", new[] { "Button_TrickShot", "Button_Level1" }, "", ""),
-			("GameplayHUD", "PauseScreen", PassAndPlay, "Player1", "Player2"),
+			("GameplayHUD", "PauseScreen", PassAndPlay, "Player1/1", "Player2/2"),
 		};
 		foreach ((string hud, string pause, string[] taps, string cards, string nextCard) in huds)
 		{
