@@ -1,8 +1,9 @@
 // Stand-in for the Google Mobile Ads plugin (GoogleMobileAds.Api), all of it but
 // AdFailedToLoadEventArgs, which src/ defines. No ad network is reached: loading marks an ad as
 // loaded, showing records a showing that a test can read, and nothing pays, unlocks or grants
-// anything. A rewarded video pays out only when the host or a test calls GiveReward, as the ad
-// network would after a watched video. AdsRecorder.Reset() clears every record.
+// anything. The rewarded video's reward event is raised only when the host or a test calls
+// GiveReward, as the ad network would after a watched video. AdsRecorder.Reset() clears every
+// record.
 using System;
 using System.Collections.Generic;
 
@@ -11,50 +12,25 @@ namespace GoogleMobileAds.Api
     public enum AdPosition
     {
         Top,
-        Bottom,
     }
 
     public class AdSize
     {
-        private readonly int miWidth;
-        private readonly int miHeight;
-
-        public AdSize(int width, int height)
-        {
-            miWidth = width;
-            miHeight = height;
-        }
-
-        public int Width { get { return miWidth; } }
-        public int Height { get { return miHeight; } }
-
-        public static AdSize Banner { get { return new AdSize(320, 50); } }
+        public static AdSize Banner { get { return new AdSize(); } }
     }
 
     public class AdRequest
     {
-        private readonly List<string> mTestDevices;
-
-        private AdRequest(List<string> testDevices)
-        {
-            mTestDevices = testDevices;
-        }
-
-        public List<string> TestDevices { get { return mTestDevices; } }
-
         public class Builder
         {
-            private readonly List<string> mTestDevices = new List<string>();
-
             public Builder AddTestDevice(string deviceId)
             {
-                mTestDevices.Add(deviceId);
                 return this;
             }
 
             public AdRequest Build()
             {
-                return new AdRequest(new List<string>(mTestDevices));
+                return new AdRequest();
             }
         }
     }
@@ -66,20 +42,9 @@ namespace GoogleMobileAds.Api
     {
         public static List<string> Log = new List<string>();
 
-        private readonly string mAdUnitId;
-        private readonly AdSize mAdSize;
-        private readonly AdPosition mPosition;
-
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
-            mAdUnitId = adUnitId;
-            mAdSize = adSize;
-            mPosition = position;
         }
-
-        public string AdUnitId { get { return mAdUnitId; } }
-        public AdSize Size { get { return mAdSize; } }
-        public AdPosition Position { get { return mPosition; } }
 
         public void LoadAd(AdRequest request) { Log.Add("LoadAd"); }
         public void Show() { Log.Add("Show"); }
@@ -99,16 +64,12 @@ namespace GoogleMobileAds.Api
     {
         public static int Shown = 0;
 
-        private readonly string mAdUnitId;
         private bool mbLoaded = false;
         private bool mbDestroyed = false;
 
         public InterstitialAd(string adUnitId)
         {
-            mAdUnitId = adUnitId;
         }
-
-        public string AdUnitId { get { return mAdUnitId; } }
 
         public void LoadAd(AdRequest request)
         {
