@@ -12,9 +12,7 @@ public static class Build
 
 	public static Sprite Sprite(string name)
 	{
-		Sprite sprite = new Sprite();
-		sprite.name = name;
-		return sprite;
+		return new Sprite(name);
 	}
 
 	public static Sprite[] Sprites(params string[] names)
@@ -29,10 +27,7 @@ public static class Build
 	{
 		AudioClip[] clips = new AudioClip[names.Length];
 		for (int i = 0; i < names.Length; i++)
-		{
-			clips[i] = new AudioClip();
-			clips[i].name = names[i];
-		}
+			clips[i] = new AudioClip(names[i]);
 		return clips;
 	}
 

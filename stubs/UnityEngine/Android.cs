@@ -61,7 +61,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public override string ToString() { return "AndroidJavaObject(" + mClassName + ")"; }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
@@ -76,6 +75,5 @@ namespace UnityEngine
 
 		public AndroidJavaProxy(string javaInterface) { mInterfaceName = javaInterface; }
 
-		public override string ToString() { return "AndroidJavaProxy(" + mInterfaceName + ")"; }
 	}
 }

@@ -6,8 +6,6 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
-		public AudioClip() { }
-
 		public AudioClip(string name) { mName = name ?? string.Empty; }
 	}
 

@@ -353,7 +353,6 @@ namespace UnityEngine
 
 		public Vector3 GetPoint(float distance) { return mOrigin + mDirection * distance; }
 
-		public override string ToString() { return "Origin: " + mOrigin + ", Dir: " + mDirection; }
 	}
 
 	public struct Plane

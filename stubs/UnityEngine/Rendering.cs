@@ -7,15 +7,11 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		public Texture() { }
-
 		public Texture(string name) { mName = name ?? string.Empty; }
 	}
 
 	public class Sprite : Object
 	{
-		public Sprite() { }
-
 		public Sprite(string name) { mName = name ?? string.Empty; }
 	}
 
