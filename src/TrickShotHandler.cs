@@ -227,8 +227,9 @@ public class TrickShotHandler:GameModeHandler
             PlayerPrefs.SetInt(Common.CurrentLevelNumber, tTrickShotLevelNext);
 
             // The BallLocked key is built from the 0-based index of the next level; for next level
-            // 6 it is BallLocked + 5, the same index passed to CreatePlayer below.
-            int tBallLockedLevel=PlayerPrefs.GetInt(Common.BallLocked+(tTrickShotLevelNext-1));
+            // 6 it is BallLocked + 5, the same index passed to CreatePlayer below. A missing key
+            // counts as locked, as the ball pickers read it.
+            int tBallLockedLevel=PlayerPrefs.GetInt(Common.BallLocked+(tTrickShotLevelNext-1),1);
             if(tBallLockedLevel==1)
             {
                 PlayerPrefs.SetInt(Common.BallLocked+(tTrickShotLevelNext-1), 0);

@@ -86,6 +86,18 @@ public class TrickShotTests
 		Assert.Equal(0, PlayerPrefs.GetInt(Common.BallLocked + 3));
 		Assert.Equal(2, Pins(ePinType.Normal, true).Count);
 		Assert.Single(Pins(ePinType.Red, true));
+
+		// Ball 20 has no first-run lock key; the pickers read it as locked until level 20 is cleared.
+		PlayerPrefs.SetInt(Common.UnlockedLevelNumber, 20);
+		World.Tap("Button_Pause");
+		World.Tap("Button_Menu");
+		World.Tap("Button_TrickShot");
+		World.Tap("Button_Tab2");
+		World.Tap("Button_Level10");
+		World.Wait(2f);
+		Throw(0);
+		Assert.Matches("^(Great|Nice) TRICK SHOT 21 Ball20$", Shown());
+		Assert.Equal(0, PlayerPrefs.GetInt(Common.BallLocked + 20, 1));
 	}
 
 	[Fact]
