@@ -134,31 +134,6 @@ namespace CAnimationFramework.CAction
 
 
         /// <summary>
-        /// Moves forward to the given completion (used when an ease wraps a sequence). A sequence
-        /// cannot run backwards, so a smaller completion does nothing.
-        /// </summary>
-        public override void setCompletion(float pfCompletion)
-        {
-            if (meState != ActionState.ActionRun)
-            {
-                return;
-            }
-
-            if (pfCompletion >= 1.0f)
-            {
-                skipAction();
-                return;
-            }
-
-            float lfTarget = pfCompletion * _Duration;
-            if (lfTarget > mfElapsed)
-            {
-                updateAction(lfTarget - mfElapsed);
-            }
-        }
-
-
-        /// <summary>
         /// Brings the current action and every later one to its end, in order, running each one
         /// that had not started (so CCallFuncs call and moves land on their ends).
         /// </summary>

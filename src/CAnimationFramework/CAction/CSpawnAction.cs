@@ -114,31 +114,6 @@ namespace CAnimationFramework.CAction
 
 
         /// <summary>
-        /// Moves forward to the given completion (used when an ease wraps a spawn). A smaller
-        /// completion does nothing.
-        /// </summary>
-        public override void setCompletion(float pfCompletion)
-        {
-            if (meState != ActionState.ActionRun)
-            {
-                return;
-            }
-
-            if (pfCompletion >= 1.0f)
-            {
-                skipAction();
-                return;
-            }
-
-            float lfTarget = pfCompletion * _Duration;
-            if (lfTarget > mfElapsed)
-            {
-                updateAction(lfTarget - mfElapsed);
-            }
-        }
-
-
-        /// <summary>
         /// Brings every action to its end, in the order they were given.
         /// </summary>
         public override void skipAction()
