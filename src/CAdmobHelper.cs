@@ -165,6 +165,7 @@ public class CAdmobHelper : MonoBehaviour
 			// Only the banner is hidden; interstitial and rewarded ads still work.
 			if (mBannerView != null) {
 				mBannerView.Hide ();
+				mbAdsHidden = true;
 			}
 		}
 	}

@@ -171,11 +171,11 @@ public class CPlayer : MonoBehaviour {
 	}
 	public void Stop()
 	{
+		// The current clip name is cleared even while paused, so after a stop the same looping
+		// clip can start again.
+		mCurrentAudioClip = string.Empty;
 		if(mAudioSource.isPlaying)
 		{
-			// The current clip name is only cleared while audio is playing, so after a stop the
-			// same looping clip can start again.
-			mCurrentAudioClip = string.Empty;
 			mAudioSource.Stop();
 		}
 	}
@@ -191,7 +191,7 @@ public class CPlayer : MonoBehaviour {
 	}
 	void LoadFile(string path, string clipName)
 	{
-		WWW www = new WWW("file://" + path);
+		WWW www = new WWW("file://" + System.IO.Path.Combine(path, clipName));
 		AudioClip clip = www.GetAudioClip(false);
 		if (clip != null && !mClipTable.Contains(clipName)) {
 			mClipTable.Add(clipName, clip);

@@ -80,26 +80,34 @@ public class CSocialHandlerIOS : CSocialHandler
 
 	public override void ReportScore(int score, string leaderboardId, System.Action<bool> callBack)
 	{
+		bool sent = false;
 		try
 		{
 			SendHighScore(leaderboardId, score);
+			sent = true;
 		}
 		catch (Exception)
 		{
 			Debug.Log("Could not send score");
 		}
+		if (callBack != null)
+			callBack(sent);
 	}
 
 	public override void ReportAchievement(string achievementId, float completion, System.Action<bool> callBack)
 	{
+		bool sent = false;
 		try
 		{
 			SendAchievementComplete(achievementId);
+			sent = true;
 		}
 		catch (Exception)
 		{
 			Debug.Log("Could not send achievement");
 		}
+		if (callBack != null)
+			callBack(sent);
 	}
 
 	public override void ShowAchievementsUI()

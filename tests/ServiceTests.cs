@@ -33,6 +33,9 @@ public class ServiceTests
 		sfx.Play("NoSuchClip");
 		Assert.Equal(new[] { Common.Music_Crowd, Common.SFX_DefaultClick, Common.SFX_DefaultClick }, AudioSource.Played);
 		Assert.False(sfxSource.isPlaying);
+		// The unknown name was loaded from the data folder under that name, so it plays next time.
+		sfx.Play("NoSuchClip");
+		Assert.Equal("NoSuchClip", AudioSource.Played[AudioSource.Played.Count - 1]);
 
 		// The main menu's sound toggle sets both players, saved under their own names.
 		World.Tap("Button_MusicToggle");
@@ -52,8 +55,12 @@ public class ServiceTests
 		Assert.False(musicSource.isPlaying);
 		CSoundManager.Instance.OnResume();
 		Assert.True(musicSource.isPlaying);
+		CSoundManager.Instance.OnPause();
 		CSoundManager.Instance.OnStop();
 		Assert.False(musicSource.isPlaying);
+		// Stopped while paused, the same music starts again when asked for.
+		music.Play(Common.Music_Crowd, 1);
+		Assert.True(musicSource.isPlaying);
 
 		// A play list that clears first leaves only its own clips.
 		CPlayList list = new GameObject("NextList").AddComponent<CPlayList>();
@@ -112,6 +119,8 @@ public class ServiceTests
 
 		ads.RemoveAds(false);
 		Assert.Equal("Hide", BannerView.Log[BannerView.Log.Count - 1]);
+		ads.BannerAdsSetHidden(false);
+		Assert.Equal("Show", BannerView.Log[BannerView.Log.Count - 1]);
 		Assert.False(PlayerPrefs.HasKey(Common.ShouldShowAds));
 		ads.ShowInterstitialAds(10);
 		Assert.Equal(3, InterstitialAd.Shown);
