@@ -69,8 +69,7 @@ public class CameraAnimator : MonoBehaviour
     }
 
     /// <summary>
-    /// This also uses the last step, but takes its start pose, so for a sequence of several steps
-    /// this is not the first step's start.
+    /// Snaps the camera to the start pose of the first step of the named sequence.
     /// </summary>
     public void SetCameraToStartOfSequence(Camera camera, string sequenceName)
     {
@@ -90,7 +89,7 @@ public class CameraAnimator : MonoBehaviour
 
         if (tSequenceData != null)
         {
-            CameraAnimationData tData = tSequenceData._DataSequence[tSequenceData._DataSequence.Length - 1];//Last animation
+            CameraAnimationData tData = tSequenceData._DataSequence[0];//First animation
             Transform tCameraTransform = camera.transform;
             tCameraTransform.localPosition = tData._StartPosition;
             tCameraTransform.localEulerAngles = tData._StartRotation;
@@ -147,10 +146,8 @@ public class CameraAnimator : MonoBehaviour
                 CAction.CEaseWRTCurve tEaseAction = CAction.CEaseWRTCurve.EaseWith(tMoveTo, tAnimationHandler.GetAnimationCurve(tData._PositionCurve));
                 CAction.CSequence tPositionSequence;
                 
-                // In this branch the position move runs unwrapped, so its ease curve is not
-                // applied.
                 if (!useStartConditions )
-                    tPositionSequence = CAction.CSequence.SequenceWithActions(tPositionStartDelayAction, tMoveTo,tPositionEndDelayAction);
+                    tPositionSequence = CAction.CSequence.SequenceWithActions(tPositionStartDelayAction, tEaseAction,tPositionEndDelayAction);
                 else
                     tPositionSequence = CAction.CSequence.SequenceWithActions(tSetPosition,tPositionStartDelayAction, tEaseAction, tPositionEndDelayAction);
 
@@ -159,12 +156,10 @@ public class CameraAnimator : MonoBehaviour
                 CAction.CEaseWRTCurve tRotateEaseAction = CAction.CEaseWRTCurve.EaseWith(tRotateTo, tAnimationHandler.GetAnimationCurve(tData._RotationCurve));
                 CAction.CSequence tRotationSequence;
                 
-                // Here the ease applies only when starting from the current pose; the start-pose
-                // branch runs the rotation unwrapped.
                 if (!useStartConditions)
                     tRotationSequence = CAction.CSequence.SequenceWithActions(tRotationStartDelayAction, tRotateEaseAction,tRotationEndDelayAction);
                 else
-                    tRotationSequence = CAction.CSequence.SequenceWithActions(tSetEulerAngles, tRotationStartDelayAction, tRotateTo, tRotationEndDelayAction);
+                    tRotationSequence = CAction.CSequence.SequenceWithActions(tSetEulerAngles, tRotationStartDelayAction, tRotateEaseAction, tRotationEndDelayAction);
 
                 // Position and rotation run in parallel within each step, and the steps run one
                 // after another.

@@ -32,9 +32,6 @@ public class CameraFollow : MonoBehaviour {
 	{
 		// Registered in Awake so other scripts can reach the camera in their Start.
 		Register._CameraFollow = this;
-	}
-	void Start ()
-	{
 		mTransform = transform;
 	}
 	void FixedUpdate()

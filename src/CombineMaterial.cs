@@ -43,7 +43,7 @@ public class CombineMaterial : MonoBehaviour
 		// were added.
 		GetComponent<MeshRenderer>().sharedMaterials = _SharedMaterials;
 		GetComponent<MeshFilter>().mesh = new Mesh();
-		GetComponent<MeshFilter>().mesh.CombineMeshes(tCombinedArray,true);
+		GetComponent<MeshFilter>().mesh.CombineMeshes(tCombinedArray,false);
 		transform.gameObject.SetActive(true);
 	}
 }

@@ -155,6 +155,14 @@ public class Credits : MenuItemManager
 	{
 		mActionSet = null;
 	}
+	/// <summary>
+	/// Stops the trophy or ball animation, so leaving early does not keep it scaling removed objects.
+	/// </summary>
+	void OnDestroy()
+	{
+		if (mActionSet != null)
+			CAnimationFramework.CAction.CSharedActionsHandler.Instance.StopActionSet (mActionSet);
+	}
 	public override void CheckBackButtonPressed()
 	{
 		// Ignored while the entry or exit animation is running, so a second removal cannot start

@@ -61,6 +61,7 @@ public class MenuItemAnimation : MonoBehaviour
 		{
 			CDelayTime tDelayAction = CDelayTime.Delay(0.001f);
 			CActionSet tActionSet = CActionSet.CreateWithMainAction(tDelayAction,AnimationComplete, eActionUpdateMode.Update, eActionTimeMode.FPSIndependant );
+			mActionSet = tActionSet;
 			CSharedActionsHandler.Instance.RunActionSet(tActionSet);
 		}
 		else
@@ -86,6 +87,7 @@ public class MenuItemAnimation : MonoBehaviour
 			CSpawnAction tSpawnActions = CSpawnAction.SpawnWithActions(tMoveActionEased,tScaleActionEased,tRotationActionEased,tColorActionEased);
 			CSequence tActionSequene = CSequence.SequenceWithActions(tDelayAction,tSpawnActions);
 			CActionSet tActionSet = CActionSet.CreateWithMainAction(tActionSequene,AnimationComplete, eActionUpdateMode.Update, eActionTimeMode.FPSIndependant );
+			mActionSet = tActionSet;
 			CSharedActionsHandler.Instance.RunActionSet(tActionSet);
 		}
 	}
@@ -131,10 +133,11 @@ public class MenuItemAnimation : MonoBehaviour
 
 	private void AnimationComplete()
 	{
+		// Cleared first, so a callback that starts a new animation keeps its set.
+		mActionSet = null;
 		if(_AnimationCallBack!=null)
 		{
 			_AnimationCallBack();
-			mActionSet = null;
 		}
 	}
 

@@ -163,6 +163,9 @@ public class MenuItemManager : MonoBehaviour
 				if(tHit2D.transform !=null )
 				{
 					MenuItem tMenuItem = tHit2D.transform.GetComponent<MenuItem>();
+					// Another manager's item counts as outside, as on press.
+					if(tMenuItem != null && tMenuItem._MenuItemManager != this)
+						tMenuItem = null;
 					if( tMenuItem != mCurrentItem)
 					{
 						if(mCurrentItem != null)

@@ -98,6 +98,7 @@ public class MenuScreenManager : MonoBehaviour
 
 	void OnDestroy()
 	{
-		MenuScreenManagerHandler.Instance.RemoveScreenManager(_Name);
+		if(MenuScreenManagerHandler.Instance.GetMenuScreenManager(_Name) == this)
+			MenuScreenManagerHandler.Instance.RemoveScreenManager(_Name);
 	}
 }

@@ -20,7 +20,7 @@ public class MenuScreenManagerHandler
 
 	public void AddMenuScreenManager(string name,MenuScreenManager manager)
 	{
-		mScreenManagers.Add(name,manager);
+		mScreenManagers[name] = manager;
 	}
 
 	public void RemoveScreenManager(string manager)

@@ -244,6 +244,16 @@ public class ComponentTests
 		Near(new Vector3(1, 1, 1), title.transform.localScale);
 		Assert.Equal(30f, title.transform.localEulerAngles.z, 1);
 		Assert.Equal(0f, sprite.color.a, 3);
+
+		// A menu item's animation stopped part way stays where it is and calls nothing back.
+		MenuItemButton item = Build.Button("Item", null, new Vector3(0, 0, 0));
+		bool done = false;
+		item.AnimationTo("Exit", () => done = true);
+		Step();
+		item.StopAnimating();
+		World.Wait(0.5f);
+		Assert.False(done);
+		Assert.InRange(item.transform.localScale.x, 0.5f, 1f);
 	}
 
 	[Fact]
@@ -312,6 +322,7 @@ public class ComponentTests
 		Assert.True(combine.gameObject.activeInHierarchy);
 		Assert.NotNull(combine.GetComponent<MeshFilter>().mesh);
 		Assert.Equal(shared, combine.GetComponent<MeshRenderer>().sharedMaterials);
+		Assert.Equal(2, combine.GetComponent<MeshFilter>().mesh.subMeshCount);
 
 		CameraHandler cameras = new GameObject("CameraHandler").AddComponent<CameraHandler>();
 		Camera first = new GameObject("First").AddComponent<Camera>();

@@ -38,11 +38,22 @@ public class StartTests
 		World.Wait(0.5f);
 		Assert.NotEqual(camera, Camera.main.transform.position);
 		Assert.NotEqual(handScale, hand.localScale.x);
+		// A sequence of several steps starts where its first step starts.
+		Register._GamePlayHandler._CameraAnimator.SetCameraToStartOfSequence(Camera.main, "Demo");
+		Assert.Equal(new Vector3(-1, 2, -4), Camera.main.transform.localPosition);
 
 		// The defaults are written once: a later start keeps what the player has unlocked.
 		PlayerPrefs.SetInt(Common.UnlockedLevelNumber, 7);
 		UnityEngine.SceneManagement.SceneManager.LoadScene("GameScene");
 		World.Wait(2f);
 		Assert.Equal(7, PlayerPrefs.GetInt(Common.UnlockedLevelNumber));
+
+		// A screen manager that wakes under a name still in use takes it over, and the older one
+		// leaving afterwards does not unregister it.
+		MenuScreenManager older = World.Main;
+		MenuScreenManager newer = new GameObject("NewerMain").AddComponent<MenuScreenManager>();
+		Object.Destroy(older.gameObject);
+		World.Wait(World.Frame);
+		Assert.Same(newer, World.Main);
 	}
 }
