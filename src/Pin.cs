@@ -106,7 +106,7 @@ public class Pin : MonoBehaviour
 			{
 				float volume = relativeSpeed / 5.0f;
 				if(volume > 1.5f) volume = 1.5f;
-				CSoundManager.Instance.SFXPlayer.Play(Common.SFX_PinHitPin, volume);
+				CSoundManager.Instance.SFXPlayer.Play(Common.SFX_PinHitBall, volume);
 			}
 		}
 		//충돌한 대상이 핀이면
@@ -119,7 +119,7 @@ public class Pin : MonoBehaviour
 			{
 				float volume = relativeSpeed / 5.0f;
 				if(volume > 1.5f) volume = 1.5f;
-				CSoundManager.Instance.SFXPlayer.Play(Common.SFX_PinHitBall, volume);
+				CSoundManager.Instance.SFXPlayer.Play(Common.SFX_PinHitPin, volume);
 			}
 		}
 		//레일 끝의 Gutter에 처박혔을 때

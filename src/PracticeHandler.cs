@@ -336,7 +336,7 @@ public class PracticeHandler : GameModeHandler
     public override void NextChance(Action callBack, bool nextPlayer = false)
     {
         //Check is initialized
-        if (mbInitialized) { Initialize(); }
+        if (!mbInitialized) { Initialize(); }
 
         //Animate pinsetters
         mPinSetterHandler.GetPinSetter(_CurrentPlayer).DoNewChanceAnimation(callBack);

@@ -79,7 +79,7 @@ public class ScoreCard : MonoBehaviour
 						{
 							scoreT2="-";
 						}
-						else if(chance2==10)
+						else if(chance1==10 && chance2==10)
 						{
 							scoreT2="x";
 						}
@@ -107,7 +107,7 @@ public class ScoreCard : MonoBehaviour
 					{
 						scoreT2="-";
 					}
-					else if(chance2==10)
+					else if(chance1==10 && chance2==10)
 					{
 						scoreT2="x";
 					}

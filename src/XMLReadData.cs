@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 
 public class XMLReadData : MonoBehaviour 
@@ -45,16 +46,17 @@ public class XMLReadData : MonoBehaviour
 			{
 				XmlAttributeCollection Attr = GetAttributes(objectData.FirstChild);
 				string name      = Attr.GetNamedItem("Name").Value;
-				// float.Parse uses the current culture, so a device using a comma as decimal
-				// separator can read the coordinates differently.
-				Vector3 pos = new Vector3(float.Parse(Attr.GetNamedItem("x").Value), 
-				                            float.Parse(Attr.GetNamedItem("y").Value), 
-				                            float.Parse(Attr.GetNamedItem("z").Value)) ;		
+				// The bundled data always uses a dot as decimal separator, whatever the device's locale.
+				Vector3 pos = new Vector3(float.Parse(Attr.GetNamedItem("x").Value, CultureInfo.InvariantCulture), 
+				                            float.Parse(Attr.GetNamedItem("y").Value, CultureInfo.InvariantCulture), 
+				                            float.Parse(Attr.GetNamedItem("z").Value, CultureInfo.InvariantCulture)) ;		
 					
 				objectData = objectData.FirstChild;
 					
 				handler.CreateObject(name,pos);
 			}
+			else
+				objectData = objectData.FirstChild;
 
 			// Walks the remaining siblings, skipping anything not named Element.
 			while(objectData.NextSibling!=null)
@@ -63,9 +65,9 @@ public class XMLReadData : MonoBehaviour
 				{
 					XmlAttributeCollection Attr = GetAttributes(objectData.NextSibling);
 					string name      = Attr.GetNamedItem("Name").Value;
-					Vector3 pos = new Vector3(float.Parse(Attr.GetNamedItem("x").Value), 
-																  float.Parse(Attr.GetNamedItem("y").Value), 
-																  float.Parse(Attr.GetNamedItem("z").Value)) ;		
+					Vector3 pos = new Vector3(float.Parse(Attr.GetNamedItem("x").Value, CultureInfo.InvariantCulture), 
+																  float.Parse(Attr.GetNamedItem("y").Value, CultureInfo.InvariantCulture), 
+																  float.Parse(Attr.GetNamedItem("z").Value, CultureInfo.InvariantCulture)) ;		
 					
 					objectData = objectData.NextSibling;
 					

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -143,13 +145,26 @@ public class TrickShotTests
 	{
 		PickLevel("Button_Level1", 30);
 
-		// Each level through the mode's own loader: a few normal pins and one red pin on lane 1.
+		// Each level through the mode's own loader: a few normal pins and one red pin on lane 1,
+		// read alike on a device whose locale writes decimals with a comma.
 		MethodInfo load = typeof(TrickShotHandler).GetMethod("LoadLevel", BindingFlags.Instance | BindingFlags.NonPublic);
-		for (int level = Common.TrickShotLevels; level >= 1; level--)
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try
 		{
-			load.Invoke(Register._GamePlayHandler._GameModeHandler, new object[] { level });
-			Assert.InRange(Pins(ePinType.Normal, false).Count, 2, 4);
-			Assert.Single(Pins(ePinType.Red, false));
+			for (int level = Common.TrickShotLevels; level >= 1; level--)
+			{
+				load.Invoke(Register._GamePlayHandler._GameModeHandler, new object[] { level });
+				Assert.InRange(Pins(ePinType.Normal, false).Count, 2, 4);
+				Assert.InRange(Pins(ePinType.Red, false).Single().transform.localPosition.x, -0.5f, 0.5f);
+			}
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
 		}
 
 		Throw(0);
