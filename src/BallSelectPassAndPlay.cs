@@ -30,6 +30,7 @@ public class BallSelectPassAndPlay : MenuItemManager  {
 	public TextMesh _ActionText2;
 	
 	CActionSet mActionSet = null;
+	CActionSet mActionSet2 = null;
 	Vector3 mOriginalShadowSize = new Vector3(0.0f, 0.0f, 0.0f);
 	
 	GameObject mCurrentBall1 = null;
@@ -221,11 +222,11 @@ public class BallSelectPassAndPlay : MenuItemManager  {
 		}
 		else if (strButtonName == "Button_Next_2")
 		{
-			if (mActionSet != null)
+			if (mActionSet2 != null)
 			{
-				CSharedActionsHandler.Instance.StopActionSet(mActionSet);
+				CSharedActionsHandler.Instance.StopActionSet(mActionSet2);
 				ChangeToNewTextureBall2();
-				mActionSet = null;
+				mActionSet2 = null;
 			}
 			
 			int buyable = 1;
@@ -243,11 +244,11 @@ public class BallSelectPassAndPlay : MenuItemManager  {
 		}
 		else if (strButtonName == "Button_Previous_2")
 		{
-			if (mActionSet != null)
+			if (mActionSet2 != null)
 			{
-				CSharedActionsHandler.Instance.StopActionSet(mActionSet);
-				ChangeToNewTextureBall1();
-				mActionSet = null;
+				CSharedActionsHandler.Instance.StopActionSet(mActionSet2);
+				ChangeToNewTextureBall2();
+				mActionSet2 = null;
 			}
 			
 			  int buyable = 1;
@@ -285,7 +286,8 @@ public class BallSelectPassAndPlay : MenuItemManager  {
 	/// <summary>
 	/// The animation runs in four steps. The ball and shadow shrink to zero over 0.1s. The texture
 	/// is swapped while they are hidden. Both grow back over 1s with an elastic ease. Finally the
-	/// handle is cleared. mActionSet holds the running set so a new press can stop it.
+	/// handle is cleared. mActionSet (mActionSet2 for ball 2) holds the running set so a new press
+	/// for the same ball can stop it.
 	/// </summary>
 	void DowBallAnimation1()
 	{
@@ -332,15 +334,15 @@ public class BallSelectPassAndPlay : MenuItemManager  {
 		
 		CSpawnAction secondAction = CSpawnAction.SpawnWithActions(easeBallElastic, easeShadowElastic);
 		
-		CCallFunc callFunc2 = CCallFunc.CallBackWith(AnimationComplete);
+		CCallFunc callFunc2 = CCallFunc.CallBackWith(AnimationComplete2);
 		
 		CSequence sequenceAction = CSequence.SequenceWithActions(firstAction,
 			callFunc,
 			secondAction,
 			callFunc2);
 			
-		mActionSet = CActionSet.CreateWithMainAction(sequenceAction, null, eActionUpdateMode.Update, eActionTimeMode.FPSIndependant);
-		CSharedActionsHandler.Instance.RunActionSet(mActionSet);
+		mActionSet2 = CActionSet.CreateWithMainAction(sequenceAction, null, eActionUpdateMode.Update, eActionTimeMode.FPSIndependant);
+		CSharedActionsHandler.Instance.RunActionSet(mActionSet2);
 	}
 	
 	void ChangeToNewTextureBall1()
@@ -363,6 +365,11 @@ public class BallSelectPassAndPlay : MenuItemManager  {
 	void AnimationComplete()
 	{
 		mActionSet = null;
+	}
+	
+	void AnimationComplete2()
+	{
+		mActionSet2 = null;
 	}
 	
 	public override void CheckBackButtonPressed()

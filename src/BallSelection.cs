@@ -331,6 +331,7 @@ public class BallSelection : MenuItemManager
 		{
 			Destroy (go);
 		}
+		mlsLockList.Clear ();
 	}
 
 	/// <summary>

@@ -183,6 +183,20 @@ public class MenuTests
 		World.Tap("Button_Previous_2");
 		Assert.Equal(2, PlayerPrefs.GetInt(Common.BallNo_2));
 
+		// Player 2 steps back while player 1's ball is still swapping: each ball ends its own swap.
+		BallSelectPassAndPlay picker = World.Screen<BallSelectPassAndPlay>("BallSelectPassAndPlay");
+		Vector3 point = Program.ScreenPointOf("Button_Next_1");
+		Engine.MouseDown(point);
+		Engine.Step(World.Frame);
+		Engine.MouseUp(point);
+		Engine.Step(World.Frame);
+		World.Tap("Button_Previous_2");
+		Assert.Equal(picker._BallPrefab.transform.localScale.x, picker._BallHolder1.transform.GetChild(0).localScale.x, 2);
+		Assert.Equal(1, PlayerPrefs.GetInt(Common.BallNo_1));
+		Assert.Equal(0, PlayerPrefs.GetInt(Common.BallNo_2));
+		World.Tap("Button_Next_2");
+		World.Tap("Button_Previous_1");
+
 		World.Tap("Button_Action_1");
 		Assert.Equal("READY", Text("Button_Action_1Text"));
 		World.Tap("Button_Next_1");
