@@ -42,7 +42,7 @@ public class AndroidNativeDialogue
 			this.mAction = tAction;
 		}
 
-		public void onClick(AndroidJavaObject obj, int value)
+		public void onClick(AndroidJavaObject dialog, int which)
 		{
 			if (this.mAction != null)
 			{
@@ -61,7 +61,7 @@ public class AndroidNativeDialogue
 			this.mAction = tAction;
 		}
 
-		public void onClick(AndroidJavaObject obj, int value)
+		public void onClick(AndroidJavaObject dialog, int which)
 		{
 			if (this.mAction != null)
 			{
@@ -72,46 +72,24 @@ public class AndroidNativeDialogue
 
 	public static void CreateNewDialogue(AndroidNativeDialogueData pdata)
 	{
-		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject androidJavaObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject currentActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
 		// Android views may only be built and shown on the activity's UI thread, not on the Unity
 		// thread that calls this.
-		androidJavaObject.Call("runOnUiThread", new object[1]
-		{
+		currentActivity.Call("runOnUiThread",
 			new AndroidJavaRunnable(delegate
 			{
-				AndroidJavaObject androidJavaObject2 = new AndroidJavaObject("android/app/AlertDialog$Builder", new object[1]
-				{
-					androidJavaObject
-				});
-				androidJavaObject2.Call<AndroidJavaObject>("setTitle", new object[1]
-				{
-					pdata._Title
-				});
-				androidJavaObject2.Call<AndroidJavaObject>("setMessage", new object[1]
-				{
-					pdata._Message
-				});
+				AndroidJavaObject dialogBuilder = new AndroidJavaObject("android/app/AlertDialog$Builder", currentActivity);
+				dialogBuilder.Call<AndroidJavaObject>("setTitle", pdata._Title);
+				dialogBuilder.Call<AndroidJavaObject>("setMessage", pdata._Message);
 				// Back or an outside tap closes the dialog without calling either listener, so
 				// neither action runs.
-				androidJavaObject2.Call<AndroidJavaObject>("setCancelable", new object[1]
-				{
-					true
-				});
-				androidJavaObject2.Call<AndroidJavaObject>("setPositiveButton", new object[2]
-				{
-					pdata._ButtonPositive,
-					new PositiveButtonListner((System.Action)pdata._PositiveResponse)
-				});
-				androidJavaObject2.Call<AndroidJavaObject>("setNegativeButton", new object[2]
-				{
-					pdata._ButtonNegative,
-					new NegativeButtonListner((System.Action)pdata._NegativeResponse)
-				});
-				AndroidJavaObject androidJavaObject3 = androidJavaObject2.Call<AndroidJavaObject>("create", new object[0]);
-				androidJavaObject3.Call("show");
-			})
-		});
+				dialogBuilder.Call<AndroidJavaObject>("setCancelable", true);
+				dialogBuilder.Call<AndroidJavaObject>("setPositiveButton", pdata._ButtonPositive, new PositiveButtonListner(pdata._PositiveResponse));
+				dialogBuilder.Call<AndroidJavaObject>("setNegativeButton", pdata._ButtonNegative, new NegativeButtonListner(pdata._NegativeResponse));
+				AndroidJavaObject dialog = dialogBuilder.Call<AndroidJavaObject>("create");
+				dialog.Call("show");
+			}));
 	}
 
 	/// <summary>
@@ -120,28 +98,14 @@ public class AndroidNativeDialogue
 	/// </summary>
 	public static void CreateNewShare(AndroidNativeShareData pdata)
 	{
-		AndroidJavaClass androidJavaClass = new AndroidJavaClass("android.content.Intent");
-		AndroidJavaObject androidJavaObject = new AndroidJavaObject("android.content.Intent");
-		androidJavaObject.Call<AndroidJavaObject>("setAction", new object[1]
-		{
-			androidJavaClass.GetStatic<string>("ACTION_SEND")
-		});
-		androidJavaObject.Call<AndroidJavaObject>("setType", new object[1]
-		{
-			"text/plain"
-		});
-		androidJavaObject.Call<AndroidJavaObject>("putExtra", new object[2]
-		{
-			androidJavaClass.GetStatic<string>("EXTRA_SUBJECT"),
-			pdata._Title
-		});
-		androidJavaObject.Call<AndroidJavaObject>("putExtra", new object[2]
-		{
-			androidJavaClass.GetStatic<string>("EXTRA_TEXT"),
-			pdata._Message
-		});
-		AndroidJavaClass androidJavaClass2 = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject androidJavaObject2 = androidJavaClass2.GetStatic<AndroidJavaObject>("currentActivity");
-		androidJavaObject2.Call("startActivity", androidJavaObject);
+		AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
+		AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent");
+		intent.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
+		intent.Call<AndroidJavaObject>("setType", "text/plain");
+		intent.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), pdata._Title);
+		intent.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), pdata._Message);
+		AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject currentActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
+		currentActivity.Call("startActivity", intent);
 	}
 }

@@ -84,7 +84,6 @@ public class CAdmobHelper : MonoBehaviour
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
 {
-    string type = args.Type;
     double amount = args.Amount;
 	if (mRewardCallback != null) {
 		// The amount is truncated, so 2.7 becomes 2.

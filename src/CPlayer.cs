@@ -54,7 +54,7 @@ public class CPlayer : MonoBehaviour {
 			if(mMuteName != string.Empty)
 			{
 				// Mute is saved as 1 when on and 0 when off.
-				PlayerPrefs.SetInt(mMuteName, (mbMute == false)? 0 : 1);
+				PlayerPrefs.SetInt(mMuteName, mbMute ? 1 : 0);
 			}
 		}
 	}
@@ -84,11 +84,11 @@ public class CPlayer : MonoBehaviour {
 			if(PlayerPrefs.HasKey(mMuteName))
 			{
 				// Only a stored 1 means muted; any other value reads as unmuted.
-				mbMute = (PlayerPrefs.GetInt(mMuteName) != 1)? false : true;
+				mbMute = PlayerPrefs.GetInt(mMuteName) == 1;
 			}
 			else
 			{
-				PlayerPrefs.SetInt(mMuteName, (mbMute == false)? 0 : 1);
+				PlayerPrefs.SetInt(mMuteName, mbMute ? 1 : 0);
 			}
 		}
 		// Loaded values are pushed to the source directly, without saving them again through the

@@ -18,26 +18,25 @@ public class CSocialHandlerAndroid : CSocialHandler
 	/// </summary>
 	public override void CheckRatePopUp()
 	{
-		bool flag = PlayerPrefs.GetInt(Common.RateGameCompleted, 0) == 1;
-		if (!flag)
+		if (PlayerPrefs.GetInt(Common.RateGameCompleted, 0) != 1)
 		{
-			int num = PlayerPrefs.GetInt(Common.MaxRateWaitCount, MinRateWaitCount);
-			int num2 = PlayerPrefs.GetInt(Common.RateWaitCount, 0);
-			num2++;
-			PlayerPrefs.SetInt(Common.RateWaitCount, num2);
-			if (num2 >= num)
+			int maxWaitCount = PlayerPrefs.GetInt(Common.MaxRateWaitCount, MinRateWaitCount);
+			int waitCount = PlayerPrefs.GetInt(Common.RateWaitCount, 0);
+			waitCount++;
+			PlayerPrefs.SetInt(Common.RateWaitCount, waitCount);
+			if (waitCount >= maxWaitCount)
 			{
 				// Reset before showing, so a dialog closed without a button waits a full round at
 				// the unchanged limit.
 				PlayerPrefs.SetInt(Common.RateWaitCount, 0);
-				AndroidNativeDialogueData androidNativeDialogueData = new AndroidNativeDialogueData();
-				androidNativeDialogueData._Title = Common.RateGameTitle;
-				androidNativeDialogueData._Message = Common.RateGameMessage;
-				androidNativeDialogueData._ButtonPositive = "Rate Now";
-				androidNativeDialogueData._ButtonNegative = "Later";
-				androidNativeDialogueData._PositiveResponse = OnRateButtonClicked;
-				androidNativeDialogueData._NegativeResponse = OnRateButtonCancelled;
-				AndroidNativeDialogue.CreateNewDialogue(androidNativeDialogueData);
+				AndroidNativeDialogueData dialogueData = new AndroidNativeDialogueData();
+				dialogueData._Title = Common.RateGameTitle;
+				dialogueData._Message = Common.RateGameMessage;
+				dialogueData._ButtonPositive = "Rate Now";
+				dialogueData._ButtonNegative = "Later";
+				dialogueData._PositiveResponse = OnRateButtonClicked;
+				dialogueData._NegativeResponse = OnRateButtonCancelled;
+				AndroidNativeDialogue.CreateNewDialogue(dialogueData);
 			}
 		}
 	}
@@ -51,8 +50,8 @@ public class CSocialHandlerAndroid : CSocialHandler
 
 	private void OnRateButtonCancelled()
 	{
-		int @int = PlayerPrefs.GetInt(Common.MaxRateWaitCount, MinRateWaitCount);
-		PlayerPrefs.SetInt(Common.MaxRateWaitCount, @int + RateWaitIncrement);
+		int maxWaitCount = PlayerPrefs.GetInt(Common.MaxRateWaitCount, MinRateWaitCount);
+		PlayerPrefs.SetInt(Common.MaxRateWaitCount, maxWaitCount + RateWaitIncrement);
 		PlayerPrefs.SetInt(Common.RateWaitCount, 0);
 	}
 
@@ -60,9 +59,9 @@ public class CSocialHandlerAndroid : CSocialHandler
 	{
 		// Sharing restarts the rate countdown.
 		PlayerPrefs.SetInt(Common.RateWaitCount, 0);
-		AndroidNativeShareData androidNativeShareData = new AndroidNativeShareData();
-		androidNativeShareData._Title = Common.ShareGameTitle;
-		androidNativeShareData._Message = Common.ShareGameMessage;
-		AndroidNativeDialogue.CreateNewShare(androidNativeShareData);
+		AndroidNativeShareData shareData = new AndroidNativeShareData();
+		shareData._Title = Common.ShareGameTitle;
+		shareData._Message = Common.ShareGameMessage;
+		AndroidNativeDialogue.CreateNewShare(shareData);
 	}
 }

@@ -54,11 +54,11 @@ public class CSocialHandlerIOS : CSocialHandler
 	/// </summary>
 	public override void CheckRatePopUp()
 	{
-		int @int = PlayerPrefs.GetInt(Common.MaxRateWaitCount, MinRateWaitCount);
-		int num = PlayerPrefs.GetInt(Common.RateWaitCount, 0);
-		num++;
-		PlayerPrefs.SetInt(Common.RateWaitCount, num);
-		if (num >= @int)
+		int maxWaitCount = PlayerPrefs.GetInt(Common.MaxRateWaitCount, MinRateWaitCount);
+		int waitCount = PlayerPrefs.GetInt(Common.RateWaitCount, 0);
+		waitCount++;
+		PlayerPrefs.SetInt(Common.RateWaitCount, waitCount);
+		if (waitCount >= maxWaitCount)
 		{
 			PlayerPrefs.SetInt(Common.RateWaitCount, 0);
 			try
