@@ -19,7 +19,7 @@ public class BallHandler : MonoBehaviour
 			mCurrentBall = null;
 		}
 
-		GameObject ballGo = (GameObject)Object.Instantiate(_BallPrefab);
+		GameObject ballGo = Object.Instantiate(_BallPrefab);
 		mCurrentBall = ballGo.GetComponent<Ball>();
 		// Pin.OnCollisionEnter recognises the ball by a collider name containing "Ball".
 		ballGo.name = "Ball";

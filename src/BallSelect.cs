@@ -39,8 +39,8 @@ public class BallSelect : MenuItemManager
 
 	private void CreateBall()
 	{
-		mCurrentBall = Instantiate(_BallPrefab) as GameObject;
-		mCurrentBall.GetComponent<MeshRenderer>().material.mainTexture = Resources.Load("BallTextures/Ball" + miCurrentBall) as Texture;
+		mCurrentBall = Instantiate(_BallPrefab);
+		mCurrentBall.GetComponent<MeshRenderer>().material.mainTexture = Resources.Load(Common.BallTexturePath + miCurrentBall) as Texture;
 		mCurrentBall.transform.position = _BallHolder.transform.position;
 		mCurrentBall.transform.parent = _BallHolder.transform;
 		
@@ -53,7 +53,7 @@ public class BallSelect : MenuItemManager
 			PlayerPrefs.SetInt(Common.BallNo_1,miCurrentBall);
 			_UnlockBtn.SetDisabled(true);
 		}
-		_BallWeightTxt.SetText(string.Empty+ (miCurrentBall+6) + " lbs");
+		_BallWeightTxt.SetText((miCurrentBall+6) + " lbs");
 	}
 
 	public override void ButtonClickedName(string strButtonName)
@@ -137,9 +137,9 @@ public class BallSelect : MenuItemManager
 		CSpawnAction tScaleDownAction = CSpawnAction.SpawnWithActions(tScaleDownBall,tScaleDownShadow);
 		CCallFunc tCallback = CCallFunc.CallBackWith(ChangeToNewTexture);
 		CScaleTo tScaleUpBallAction = CScaleTo.Scale(mCurrentBall.transform,_BallPrefab.transform.localScale,1f);
-		CEaseElastic tEaseNewBallAction = CEaseElastic.EaseWith(tScaleUpBallAction,CAnimationFramework.CAction.EaseType.EaseOut);
+		CEaseElastic tEaseNewBallAction = CEaseElastic.EaseWith(tScaleUpBallAction,EaseType.EaseOut);
 		CScaleTo tScaleUpShadowAction = CScaleTo.Scale(_BallShadow,mOriginalShadowSize,1f);
-		CEaseElastic tEaseNewShadowAction = CEaseElastic.EaseWith(tScaleUpShadowAction,CAnimationFramework.CAction.EaseType.EaseOut);
+		CEaseElastic tEaseNewShadowAction = CEaseElastic.EaseWith(tScaleUpShadowAction,EaseType.EaseOut);
 		CSpawnAction tSpawnEaseScaleInActions = CSpawnAction.SpawnWithActions(tEaseNewBallAction,tEaseNewShadowAction);
 		CCallFunc tCallback2 = CCallFunc.CallBackWith(AnimationComplete);
 		CSequence tScaleDownSequence = CSequence.SequenceWithActions(tScaleDownAction,tCallback,tSpawnEaseScaleInActions,tCallback2);
@@ -150,7 +150,7 @@ public class BallSelect : MenuItemManager
 
 	private void ChangeToNewTexture()
 	{
-		mCurrentBall.GetComponent<MeshRenderer>().material.mainTexture = Resources.Load("BallTextures/Ball" + miCurrentBall) as Texture;
+		mCurrentBall.GetComponent<MeshRenderer>().material.mainTexture = Resources.Load(Common.BallTexturePath + miCurrentBall) as Texture;
 
 		PlayerPrefs.SetInt(Common.BallNo_1,miCurrentBall);
 		if(PlayerPrefs.GetInt(Common.BallLocked+miCurrentBall) == 1)
@@ -161,7 +161,7 @@ public class BallSelect : MenuItemManager
 		{
 			_UnlockBtn.SetDisabled(true);
 		}
-		_BallWeightTxt.SetText(string.Empty+ (miCurrentBall+6) + " lbs");
+		_BallWeightTxt.SetText((miCurrentBall+6) + " lbs");
 	}
 
 	private void AnimationComplete()

@@ -75,12 +75,12 @@ public class BallSelectPassAndPlay : MenuItemManager  {
 	
 	void CreateBall()
 	{
-		mCurrentBall1 = Instantiate(_BallPrefab) as GameObject;
+		mCurrentBall1 = Instantiate(_BallPrefab);
 		mCurrentBall1.GetComponent<MeshRenderer>().material.mainTexture = Resources.Load(Common.BallTexturePath + miCurrentBall1) as Texture;
 		mCurrentBall1.transform.position = _BallHolder1.transform.position;
 		mCurrentBall1.transform.parent = _BallHolder1.transform;
 		
-		mCurrentBall2 = Instantiate(_BallPrefab) as GameObject;
+		mCurrentBall2 = Instantiate(_BallPrefab);
 		mCurrentBall2.GetComponent<MeshRenderer>().material.mainTexture = Resources.Load(Common.BallTexturePath + miCurrentBall2) as Texture;
 		mCurrentBall2.transform.position = _BallHolder2.transform.position;
 		mCurrentBall2.transform.parent = _BallHolder2.transform;
@@ -301,9 +301,9 @@ public class BallSelectPassAndPlay : MenuItemManager  {
 		// The regrow target is the prefab's scale, so the ball returns to its spawned size
 		// whatever scale it had when interrupted.
 		CScaleTo scaleBallTo2 = CScaleTo.Scale(mCurrentBall1.transform, _BallPrefab.transform.localScale, 1.0f);
-		CEaseElastic easeBallElastic = CEaseElastic.EaseWith(scaleBallTo2, CAnimationFramework.CAction.EaseType.EaseOut);
+		CEaseElastic easeBallElastic = CEaseElastic.EaseWith(scaleBallTo2, EaseType.EaseOut);
 		CScaleTo scaleShadowTo2 = CScaleTo.Scale(_BallShadow1, mOriginalShadowSize, 1.0f);
-		CEaseElastic easeShadowElastic = CEaseElastic.EaseWith(scaleShadowTo2, CAnimationFramework.CAction.EaseType.EaseOut);
+		CEaseElastic easeShadowElastic = CEaseElastic.EaseWith(scaleShadowTo2, EaseType.EaseOut);
 		
 		CSpawnAction secondAction = CSpawnAction.SpawnWithActions(easeBallElastic, easeShadowElastic);
 		
@@ -328,9 +328,9 @@ public class BallSelectPassAndPlay : MenuItemManager  {
 		CCallFunc callFunc = CCallFunc.CallBackWith(ChangeToNewTextureBall2);
 		
 		CScaleTo scaleBallTo2 = CScaleTo.Scale(mCurrentBall2.transform, _BallPrefab.transform.localScale, 1.0f);
-		CEaseElastic easeBallElastic = CEaseElastic.EaseWith(scaleBallTo2, CAnimationFramework.CAction.EaseType.EaseOut);
+		CEaseElastic easeBallElastic = CEaseElastic.EaseWith(scaleBallTo2, EaseType.EaseOut);
 		CScaleTo scaleShadowTo2 = CScaleTo.Scale(_BallShadow2, mOriginalShadowSize, 1.0f);
-		CEaseElastic easeShadowElastic = CEaseElastic.EaseWith(scaleShadowTo2, CAnimationFramework.CAction.EaseType.EaseOut);
+		CEaseElastic easeShadowElastic = CEaseElastic.EaseWith(scaleShadowTo2, EaseType.EaseOut);
 		
 		CSpawnAction secondAction = CSpawnAction.SpawnWithActions(easeBallElastic, easeShadowElastic);
 		

@@ -53,7 +53,7 @@ public class BallSelectQuickStrike : MenuItemManager
 	
 	void CreateBall()
 	{
-		mCurrentBall = Instantiate(_BallPrefab) as GameObject;
+		mCurrentBall = Instantiate(_BallPrefab);
 		mCurrentBall.GetComponent<MeshRenderer>().material.mainTexture = Resources.Load(Common.BallTexturePath + miCurrentBall) as Texture;
 		mCurrentBall.transform.position = _BallHolder.transform.position;
 		mCurrentBall.transform.parent = _BallHolder.transform;
@@ -179,9 +179,9 @@ public class BallSelectQuickStrike : MenuItemManager
 		CCallFunc callFunc = CCallFunc.CallBackWith(ChangeToNewTexture);
 		
 		CScaleTo scaleBallTo2 = CScaleTo.Scale(mCurrentBall.transform, _BallPrefab.transform.localScale, 1.0f);
-		CEaseElastic easeBallElastic = CEaseElastic.EaseWith(scaleBallTo2, CAnimationFramework.CAction.EaseType.EaseOut);
+		CEaseElastic easeBallElastic = CEaseElastic.EaseWith(scaleBallTo2, EaseType.EaseOut);
 		CScaleTo scaleShadowTo2 = CScaleTo.Scale(_BallShadow, mOriginalShadowSize, 1.0f);
-		CEaseElastic easeShadowElastic = CEaseElastic.EaseWith(scaleShadowTo2, CAnimationFramework.CAction.EaseType.EaseOut);
+		CEaseElastic easeShadowElastic = CEaseElastic.EaseWith(scaleShadowTo2, EaseType.EaseOut);
 		
 		CSpawnAction secondAction = CSpawnAction.SpawnWithActions(easeBallElastic, easeShadowElastic);
 		

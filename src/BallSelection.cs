@@ -83,7 +83,7 @@ public class BallSelection : MenuItemManager
 	{
 		for (int i = 0; i < _goBallArray.Length; i++) {
 			if (PlayerPrefs.GetInt (Common.BallLocked + i) == 1) {
-				GameObject goLockClone = Instantiate (_goLock) as GameObject;
+				GameObject goLockClone = Instantiate (_goLock);
 				goLockClone.transform.position = _goBallArray [i].transform.position + _goLock.transform.position;
 				goLockClone.transform.parent = _goBallArray [i].transform;
 				mlsLockList.Add (goLockClone);
@@ -97,7 +97,7 @@ public class BallSelection : MenuItemManager
 	private void InitializeSelectedCircle()
 	{
 		for (int i = 0; i < 3; i++) {
-			mgoSelectedCircleArray [i] = Instantiate (_goSelectedCircle) as GameObject;
+			mgoSelectedCircleArray [i] = Instantiate (_goSelectedCircle);
 			mgoSelectedCircleArray [i].transform.position = _goBallArray [i].transform.position;
 			mgoSelectedCircleArray [i].transform.parent = _goBallArray [i].transform;
 
@@ -109,13 +109,13 @@ public class BallSelection : MenuItemManager
 	/// <summary>
 	/// Sets the selected circle.
 	/// </summary>
-	/// <param name="iVal">Ball No.</param>
-	private void SetSelectedCircle(int iVal)
+	/// <param name="iBallNo">Ball No.</param>
+	private void SetSelectedCircle(int iBallNo)
 	{
-		int iOCCount = 0;
+		int iUsedCircleCount = 0;
 		for (int i = 0; i < 3; i++) {
 
-			if (miSelectedCircleArray[i] == iVal) {
+			if (miSelectedCircleArray[i] == iBallNo) {
 				mgoSelectedCircleArray [i].transform.position = _goBallArray [i].transform.position;
 				mgoSelectedCircleArray [i].transform.parent = _goBallArray [i].transform;
 				mgoSelectedCircleArray [i].GetComponent<SpriteRenderer>().enabled = false;
@@ -125,18 +125,18 @@ public class BallSelection : MenuItemManager
 			}
 
 			if (miSelectedCircleArray [i] != -1) {
-				iOCCount = iOCCount + 1;
+				iUsedCircleCount = iUsedCircleCount + 1;
 			}
 		}
-		Debug.Log (iOCCount);
-		if (iOCCount == 3) {
+		Debug.Log (iUsedCircleCount);
+		if (iUsedCircleCount == 3) {
 			mgoSelectedCircleArray [miLastSelectedCircle].GetComponent<SpriteRenderer> ().enabled = true;
-			mgoSelectedCircleArray [miLastSelectedCircle].transform.position = _goBallArray [iVal].transform.position;
-			mgoSelectedCircleArray [miLastSelectedCircle].transform.parent = _goBallArray [iVal].transform;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.position = _goBallArray [iBallNo].transform.position;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.parent = _goBallArray [iBallNo].transform;
 			mgoSelectedCircleArray [miLastSelectedCircle].transform.localScale = Vector3.one;
-			miSelectedCircleArray [miLastSelectedCircle] = iVal;
+			miSelectedCircleArray [miLastSelectedCircle] = iBallNo;
 		
-		} else if (iOCCount == 2) {
+		} else if (iUsedCircleCount == 2) {
 
 			for (int i = 0; i < 3; i++) {
 				if (miSelectedCircleArray [i] == -1) {
@@ -145,12 +145,12 @@ public class BallSelection : MenuItemManager
 			}
 
 			mgoSelectedCircleArray [miLastSelectedCircle].GetComponent<SpriteRenderer> ().enabled = true;
-			mgoSelectedCircleArray [miLastSelectedCircle].transform.position = _goBallArray [iVal].transform.position;
-			mgoSelectedCircleArray [miLastSelectedCircle].transform.parent = _goBallArray [iVal].transform;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.position = _goBallArray [iBallNo].transform.position;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.parent = _goBallArray [iBallNo].transform;
 			mgoSelectedCircleArray [miLastSelectedCircle].transform.localScale = Vector3.one;
-			miSelectedCircleArray [miLastSelectedCircle] = iVal;
+			miSelectedCircleArray [miLastSelectedCircle] = iBallNo;
 	
-		} else if (iOCCount == 1) {
+		} else if (iUsedCircleCount == 1) {
 			
 			// Set Empty Circle
 			for (int i = 0; i < 3; i++) {
@@ -160,31 +160,31 @@ public class BallSelection : MenuItemManager
 				}
 			}
 			mgoSelectedCircleArray [miLastSelectedCircle].GetComponent<SpriteRenderer> ().enabled = true;
-			mgoSelectedCircleArray [miLastSelectedCircle].transform.position = _goBallArray [iVal].transform.position;
-			mgoSelectedCircleArray [miLastSelectedCircle].transform.parent = _goBallArray [iVal].transform;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.position = _goBallArray [iBallNo].transform.position;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.parent = _goBallArray [iBallNo].transform;
 			mgoSelectedCircleArray [miLastSelectedCircle].transform.localScale = Vector3.one;
-			miSelectedCircleArray [miLastSelectedCircle] = iVal;
+			miSelectedCircleArray [miLastSelectedCircle] = iBallNo;
 
 			for (int i = 0; i < 3; i++) {
 				if (miSelectedCircleArray [i] == -1) {
 					miLastSelectedCircle = i;
 				}
 			}
-		} else if (iOCCount == 0) {
+		} else if (iUsedCircleCount == 0) {
 			
 			miLastSelectedCircle = 0;
 			mgoSelectedCircleArray [miLastSelectedCircle].GetComponent<SpriteRenderer> ().enabled = true;
-			mgoSelectedCircleArray [miLastSelectedCircle].transform.position = _goBallArray [iVal].transform.position;
-			mgoSelectedCircleArray [miLastSelectedCircle].transform.parent = _goBallArray [iVal].transform;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.position = _goBallArray [iBallNo].transform.position;
+			mgoSelectedCircleArray [miLastSelectedCircle].transform.parent = _goBallArray [iBallNo].transform;
 			mgoSelectedCircleArray [miLastSelectedCircle].transform.localScale = Vector3.one;
-			miSelectedCircleArray [miLastSelectedCircle] = iVal;
+			miSelectedCircleArray [miLastSelectedCircle] = iBallNo;
 			miLastSelectedCircle = 1;
 		}
 	}
 
 	private void SetPlayers()
 	{
-		if (miModeNo != 3){
+		if (miModeNo != (int)eGameMode.PassAndPlay){
 			_goPlayer2Btn.transform.GetChild (0).gameObject.SetActive (false);
 		}
 	}
@@ -287,16 +287,16 @@ public class BallSelection : MenuItemManager
 	private void SetTitle()
 	{
 		switch (miModeNo) {
-		case 1:
+		case (int)eGameMode.Practice:
 			_goTitleTxt.GetComponent<TextMesh>().text = "PRACTICE";
 			break;
-		case 2 :
+		case (int)eGameMode.QuickStrike :
 			_goTitleTxt.GetComponent<TextMesh>().text = "QUICK STRIKE";
 			break;
-		case 3 :
+		case (int)eGameMode.PassAndPlay :
 			_goTitleTxt.GetComponent<TextMesh>().text = "PASS N PLAY";
 			break;
-		case 4 :
+		case (int)eGameMode.TrickShot :
 			_goTitleTxt.GetComponent<TextMesh>().text = "TRICK SHOT";
 			break;
 		}
@@ -305,10 +305,10 @@ public class BallSelection : MenuItemManager
 	/// <summary>
 	/// Buy Ball
 	/// </summary>
-	/// <param name="iVal">I value.</param>
-	private void OnBuy(int iVal)
+	/// <param name="iBallNo">Ball No.</param>
+	private void OnBuy(int iBallNo)
 	{
-		miBuyBallNo = iVal;
+		miBuyBallNo = iBallNo;
 		OnBuySucceed();
 	}
 
@@ -341,7 +341,7 @@ public class BallSelection : MenuItemManager
 	{
 		for (int i = 0; i < 9; i++) {
 			// Clone Ball
-			GameObject goBall = Instantiate (_goBall) as GameObject;
+			GameObject goBall = Instantiate (_goBall);
 			goBall.transform.position = _goBallArray [i].transform.position;
 
 			// Set Ball Image

@@ -24,7 +24,7 @@ public class BallTextureChange : MonoBehaviour
 
 		// Random.Range with ints excludes the max, so textures Ball0 to Ball(_NumberOfBalls-1)
 		// must exist under Resources/BallTextures; a missing one gives a null texture.
-		GetComponent<MeshRenderer>().material.mainTexture = Resources.Load("BallTextures/Ball" + iBallTextureNo) as Texture;
+		GetComponent<MeshRenderer>().material.mainTexture = Resources.Load(Common.BallTexturePath + iBallTextureNo) as Texture;
 	}
 
 	private void Update()
@@ -42,7 +42,7 @@ public class BallTextureChange : MonoBehaviour
 			{ 
 				// Any object named "MenuBall" triggers the change, not only this one.
 				int iBallTextureNo = UnityEngine.Random.Range(0, _NumberOfBalls); 
-				GetComponent<MeshRenderer>().material.mainTexture = Resources.Load("BallTextures/Ball" + iBallTextureNo) as Texture;
+				GetComponent<MeshRenderer>().material.mainTexture = Resources.Load(Common.BallTexturePath + iBallTextureNo) as Texture;
 			} 
 		} 
 	}

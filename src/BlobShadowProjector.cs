@@ -49,8 +49,8 @@ public class BlobShadowProjector : MonoBehaviour
 	// Direction the raycast should point
 	private Vector3 mCurPosition = new Vector3(0,0,0);			
 	private Vector3 mDownDirection = new Vector3(0, -1, 0);		
-	private Vector3 tTempPosition = new Vector3(0, 0, 0);		
-	private Vector3 tReverseNormal = new Vector3(0, 0, 0);
+	private Vector3 mvShadowPosition = new Vector3(0, 0, 0);		
+	private Vector3 mvHitNormal = new Vector3(0, 0, 0);
 
 
 	/// <summary>
@@ -67,7 +67,7 @@ public class BlobShadowProjector : MonoBehaviour
 	/// </summary>
 	public void CreateShadow()
 	{
-		GameObject shadowGameObject = (GameObject)Instantiate(_ShadowPrefab, transform.position, _ShadowPrefab.transform.rotation); ;
+		GameObject shadowGameObject = Instantiate(_ShadowPrefab, transform.position, _ShadowPrefab.transform.rotation);
 		mShadowTransform = shadowGameObject.transform;
 		// Parenting to the target keeps the shadow with it when it is destroyed or disabled.
 		mShadowTransform.parent = _Target;
@@ -104,9 +104,9 @@ public class BlobShadowProjector : MonoBehaviour
 				// Define shadow height based on character height 
 				shadowHeight = Mathf.Abs(position.y-mRaycastHit.point.y);
 				// Define shadow positon by raycast hit
-				tTempPosition = mRaycastHit.point;
+				mvShadowPosition = mRaycastHit.point;
 				// Define where shadow should face
-				tReverseNormal = mRaycastHit.normal;
+				mvHitNormal = mRaycastHit.normal;
 				
 				// If shadow is not visible (for static height)
 				if(mbVisible==false)
@@ -133,14 +133,14 @@ public class BlobShadowProjector : MonoBehaviour
 				}
 				
 				// Finally set the position based on temporary position by raycast and reverse normal
-				tTempPosition.Set(tTempPosition.x+(tReverseNormal.x*_ShadowHoverHeight), tTempPosition.y+(tReverseNormal.y*_ShadowHoverHeight), tTempPosition.z+(tReverseNormal.z*_ShadowHoverHeight));
+				mvShadowPosition.Set(mvShadowPosition.x+(mvHitNormal.x*_ShadowHoverHeight), mvShadowPosition.y+(mvHitNormal.y*_ShadowHoverHeight), mvShadowPosition.z+(mvHitNormal.z*_ShadowHoverHeight));
 				// Change shadow to be same position as raycast hit
-				mShadowTransform.position = tTempPosition;
+				mShadowTransform.position = mvShadowPosition;
 				
 				// Reverse the normal as off raycast hit
-				tReverseNormal.Set(tReverseNormal.x*-1, tReverseNormal.y*-1, tReverseNormal.z*-1);
+				mvHitNormal.Set(mvHitNormal.x*-1, mvHitNormal.y*-1, mvHitNormal.z*-1);
 				// Finally, set rotation of shadow to be normal rotation of ground
-				mShadowTransform.rotation = Quaternion.LookRotation(tReverseNormal);
+				mShadowTransform.rotation = Quaternion.LookRotation(mvHitNormal);
 			}
 			else
 			{

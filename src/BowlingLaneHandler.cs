@@ -64,7 +64,7 @@ public class BowlingLaneHandler : MonoBehaviour
         tHookMark.transform.localScale = new Vector3(laneData._Dimension.x, laneData._Dimension.y, laneData._Dimension.z * (1 - laneData._OilMarkRatio));
         tOffset = new Vector3(0, -laneData._Dimension.y * 0.5f, 0);
         // Hook centre z is ratio * length / 2; with 0.8 that gives 7.68, with size 3.84.
-        tOffset.z = laneData._OilMarkRatio * laneData._Dimension.z / 2; ;
+        tOffset.z = laneData._OilMarkRatio * laneData._Dimension.z / 2;
         tHookMark.transform.position = laneData._Position + tOffset;
         tHookMark.transform.parent = tLaneHolder.transform;
 

@@ -24,7 +24,7 @@ public class Credits : MenuItemManager
 		// Common.BallsAvailable rather than whatever was set in the editor.
 		_BallTextures = Common.BallsAvailable;
 		foreach (MenuItem menuItem in gameObject.transform.GetComponentsInChildren<MenuItem>())
-		{;
+		{
 			menuItem.SetToState("Start");
 		}
 		// Captured before any animation runs, because both animations shrink the shadow to zero
@@ -49,9 +49,9 @@ public class Credits : MenuItemManager
 
 	void CreateBall ()
 	{
-		mCurrentBall = (GameObject)Instantiate (_BallPrefab);
+		mCurrentBall = Instantiate (_BallPrefab);
 		// Random.Range with int arguments excludes the upper bound, so indices run from 0 to
-		// _BallTextures - 1; with _BallTextures = 21 that is 0..20, and a value of 0 would always
+		// _BallTextures - 1; with _BallTextures = 30 that is 0..29, and a value of 0 would always
 		// load index 0.
 		mCurrentBall.GetComponent<MeshRenderer>().material.mainTexture = Resources.Load (Common.BallTexturePath + Random.Range (0, _BallTextures)) as Texture;
 		mCurrentBall.transform.position = _BallHolder.transform.position;
@@ -62,35 +62,35 @@ public class Credits : MenuItemManager
 	}
 	void CreateTrophy ()
 	{
-		mCurrentBall = (GameObject)Instantiate (_TrophyPrefab);
+		mCurrentBall = Instantiate (_TrophyPrefab);
 		mCurrentBall.transform.position = _BallHolder.transform.position;
 		mCurrentBall.transform.parent = _BallHolder.transform;
 		
 		// Snap trophy and shadow to zero over 0.1 s together, hold for 1 s, then grow both back
 		// over 3 s with elastic ease-out, and finally clear mActionSet.
-		CAnimationFramework.CAction.CScaleTo ball = CAnimationFramework.CAction.CScaleTo.Scale (mCurrentBall.transform, new Vector3
+		CAnimationFramework.CAction.CScaleTo shrinkBall = CAnimationFramework.CAction.CScaleTo.Scale (mCurrentBall.transform, new Vector3
                                                                                         ( 0, 0, 0), 0.1f);
-		CAnimationFramework.CAction.CScaleTo shadow = CAnimationFramework.CAction.CScaleTo.Scale (_BallShadow, new Vector3
+		CAnimationFramework.CAction.CScaleTo shrinkShadow = CAnimationFramework.CAction.CScaleTo.Scale (_BallShadow, new Vector3
                                                                                          ( 0, 0, 0), 0.1f);
-		CAnimationFramework.CAction.CSpawnAction spawn1 = CAnimationFramework.CAction.CSpawnAction.SpawnWithActions (ball,
-		                                                                                               shadow);
+		CAnimationFramework.CAction.CSpawnAction shrink = CAnimationFramework.CAction.CSpawnAction.SpawnWithActions (shrinkBall,
+		                                                                                               shrinkShadow);
 		
 		CAnimationFramework.CAction.CDelayTime delay = CAnimationFramework.CAction.CDelayTime.Delay (1f);
 		
 		// The target is the prefab's scale, not the instance's, because the instance has already
 		// been shrunk to zero by the time this step runs.
-		CAnimationFramework.CAction.CScaleTo ball1 = CAnimationFramework.CAction.CScaleTo.Scale (mCurrentBall.transform, _TrophyPrefab.transform.localScale, 3f);
-		CAnimationFramework.CAction.CEaseElastic ball1ease = CAnimationFramework.CAction.CEaseElastic.EaseWith (ball1, CAnimationFramework.CAction.EaseType.EaseOut);
+		CAnimationFramework.CAction.CScaleTo growBall = CAnimationFramework.CAction.CScaleTo.Scale (mCurrentBall.transform, _TrophyPrefab.transform.localScale, 3f);
+		CAnimationFramework.CAction.CEaseElastic growBallEase = CAnimationFramework.CAction.CEaseElastic.EaseWith (growBall, CAnimationFramework.CAction.EaseType.EaseOut);
 		
-		CAnimationFramework.CAction.CScaleTo shadow1 = CAnimationFramework.CAction.CScaleTo.Scale (_BallShadow, mOriginalShadowSize, 3f);
-		CAnimationFramework.CAction.CEaseElastic shadow1ease = CAnimationFramework.CAction.CEaseElastic.EaseWith (shadow1, CAnimationFramework.CAction.EaseType.EaseOut);
+		CAnimationFramework.CAction.CScaleTo growShadow = CAnimationFramework.CAction.CScaleTo.Scale (_BallShadow, mOriginalShadowSize, 3f);
+		CAnimationFramework.CAction.CEaseElastic growShadowEase = CAnimationFramework.CAction.CEaseElastic.EaseWith (growShadow, CAnimationFramework.CAction.EaseType.EaseOut);
 		
-		CAnimationFramework.CAction.CSpawnAction spawn2 = CAnimationFramework.CAction.CSpawnAction.SpawnWithActions (ball1ease, shadow1ease);
-		CAnimationFramework.CAction.CCallFunc call1 = CAnimationFramework.CAction.CCallFunc.CallBackWith (AnimationComplete);
-		CAnimationFramework.CAction.CSequence seq = CAnimationFramework.CAction.CSequence.SequenceWithActions (spawn1,
+		CAnimationFramework.CAction.CSpawnAction grow = CAnimationFramework.CAction.CSpawnAction.SpawnWithActions (growBallEase, growShadowEase);
+		CAnimationFramework.CAction.CCallFunc completeCall = CAnimationFramework.CAction.CCallFunc.CallBackWith (AnimationComplete);
+		CAnimationFramework.CAction.CSequence seq = CAnimationFramework.CAction.CSequence.SequenceWithActions (shrink,
 		                                                                                 delay,
-		                                                                                 spawn2,
-		                                                                                 call1);
+		                                                                                 grow,
+		                                                                                 completeCall);
 		
 		// Kept in mActionSet so AnimationComplete can drop the reference once the sequence has
 		// finished.
@@ -119,29 +119,29 @@ public class Credits : MenuItemManager
 	/// </summary>
 	private void DowBallAnimation()
 	{
-		CAnimationFramework.CAction.CScaleTo ball = CAnimationFramework.CAction.CScaleTo.Scale (mCurrentBall.transform, new Vector3
+		CAnimationFramework.CAction.CScaleTo shrinkBall = CAnimationFramework.CAction.CScaleTo.Scale (mCurrentBall.transform, new Vector3
 		                                                                                        ( 0, 0, 0), 0.1f);
-		CAnimationFramework.CAction.CScaleTo shadow = CAnimationFramework.CAction.CScaleTo.Scale (_BallShadow, new Vector3
+		CAnimationFramework.CAction.CScaleTo shrinkShadow = CAnimationFramework.CAction.CScaleTo.Scale (_BallShadow, new Vector3
 		                                                                                         ( 0, 0, 0), 0.1f);
-		CAnimationFramework.CAction.CSpawnAction spawn = CAnimationFramework.CAction.CSpawnAction.SpawnWithActions (ball,
-		                                                                                               shadow);
+		CAnimationFramework.CAction.CSpawnAction shrink = CAnimationFramework.CAction.CSpawnAction.SpawnWithActions (shrinkBall,
+		                                                                                               shrinkShadow);
 		
 		CAnimationFramework.CAction.CDelayTime delay = CAnimationFramework.CAction.CDelayTime.Delay (1f);
 		CAnimationFramework.CAction.CCallFunc call = CAnimationFramework.CAction.CCallFunc.CallBackWith (ChangeToNewTexture);
 		
-		CAnimationFramework.CAction.CScaleTo ball1 = CAnimationFramework.CAction.CScaleTo.Scale (mCurrentBall.transform, _BallPrefab.transform.localScale, 3f);
-		CAnimationFramework.CAction.CEaseElastic ball1ease = CAnimationFramework.CAction.CEaseElastic.EaseWith (ball1, CAnimationFramework.CAction.EaseType.EaseOut);
+		CAnimationFramework.CAction.CScaleTo growBall = CAnimationFramework.CAction.CScaleTo.Scale (mCurrentBall.transform, _BallPrefab.transform.localScale, 3f);
+		CAnimationFramework.CAction.CEaseElastic growBallEase = CAnimationFramework.CAction.CEaseElastic.EaseWith (growBall, CAnimationFramework.CAction.EaseType.EaseOut);
 		
-		CAnimationFramework.CAction.CScaleTo shadow1 = CAnimationFramework.CAction.CScaleTo.Scale (_BallShadow, mOriginalShadowSize, 3f);
-		CAnimationFramework.CAction.CEaseElastic shadow1ease = CAnimationFramework.CAction.CEaseElastic.EaseWith (shadow1, CAnimationFramework.CAction.EaseType.EaseOut);
+		CAnimationFramework.CAction.CScaleTo growShadow = CAnimationFramework.CAction.CScaleTo.Scale (_BallShadow, mOriginalShadowSize, 3f);
+		CAnimationFramework.CAction.CEaseElastic growShadowEase = CAnimationFramework.CAction.CEaseElastic.EaseWith (growShadow, CAnimationFramework.CAction.EaseType.EaseOut);
 		
-		CAnimationFramework.CAction.CSpawnAction spawn1 = CAnimationFramework.CAction.CSpawnAction.SpawnWithActions (ball1ease, shadow1ease);
-		CAnimationFramework.CAction.CCallFunc call1 = CAnimationFramework.CAction.CCallFunc.CallBackWith (AnimationComplete);
-		CAnimationFramework.CAction.CSequence seq = CAnimationFramework.CAction.CSequence.SequenceWithActions (spawn,
+		CAnimationFramework.CAction.CSpawnAction grow = CAnimationFramework.CAction.CSpawnAction.SpawnWithActions (growBallEase, growShadowEase);
+		CAnimationFramework.CAction.CCallFunc completeCall = CAnimationFramework.CAction.CCallFunc.CallBackWith (AnimationComplete);
+		CAnimationFramework.CAction.CSequence seq = CAnimationFramework.CAction.CSequence.SequenceWithActions (shrink,
 		                                                                                 delay,
 		                                                                                 call,
-		                                                                                 spawn1,
-		                                                                                 call1);
+		                                                                                 grow,
+		                                                                                 completeCall);
 
 		mActionSet = CAnimationFramework.CAction.CActionSet.CreateWithMainAction (seq, CAnimationFramework.CAction.eActionUpdateMode.Update, CAnimationFramework.CAction.eActionTimeMode.FPSIndependant);
 		CAnimationFramework.CAction.CSharedActionsHandler.Instance.RunActionSet (mActionSet);
