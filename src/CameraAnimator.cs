@@ -168,13 +168,13 @@ public class CameraAnimator : MonoBehaviour
                 tSequenceAction.AddAction(tFinalAction);
             }
 
-            CAction.CRepeat tRepeatForever = CAction.CRepeat.Repeat(tSequenceAction, tSequenceData._Repeat);
+            CAction.CRepeat tRepeatAction = CAction.CRepeat.Repeat(tSequenceAction, tSequenceData._Repeat);
             
             
             // The callback runs after all repeats, before CameraAnimationComplete clears
             // mAnimationSet.
             CAction.CCallFunc tCallBackFunc = CAction.CCallFunc.CallBackWith(callBack);
-            CAction.CSequence tMainSequence = CSequence.SequenceWithActions(tRepeatForever, tCallBackFunc);
+            CAction.CSequence tMainSequence = CSequence.SequenceWithActions(tRepeatAction, tCallBackFunc);
             mAnimationSet = CActionSet.CreateWithMainAction(tMainSequence, CameraAnimationComplete, CAction.eActionUpdateMode.Update, CAction.eActionTimeMode.FPSDependant);
             CSharedActionsHandler.Instance.RunActionSet(mAnimationSet);
         }
@@ -189,7 +189,7 @@ public class CameraAnimator : MonoBehaviour
 
     public bool IsAnimatingCamera()
     {
-        return (mAnimationSet == null)?false:true;
+        return mAnimationSet != null;
     }
 
     public  void StopAnimating()

@@ -19,7 +19,7 @@ public class CameraFollow : MonoBehaviour {
 
 	Vector3 mvPositionOffset = new Vector3(0,0,-10);
 	Vector3 mvAngleOffset = new Vector3(0,0,0);
-	Vector3 tTargetPos = new Vector3(0,0,0);
+	Vector3 mvTargetPos = new Vector3(0,0,0);
 
 	float mfTime = 0.1f;
 	float mfCount = 0.1f;
@@ -102,8 +102,8 @@ public class CameraFollow : MonoBehaviour {
 	{
 		if(mTarget != null)
 		{
-			tTargetPos = mTarget.position + mvPositionOffset;
-			Vector3 diff = tTargetPos - mTransform.position;
+			mvTargetPos = mTarget.position + mvPositionOffset;
+			Vector3 diff = mvTargetPos - mTransform.position;
 			// Covers the fraction deltaTime of the remaining gap each step, so the camera eases in
 			// and never quite reaches the target.
 			mTransform.position = mTransform.position + diff*Time.deltaTime;

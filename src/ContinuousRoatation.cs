@@ -5,7 +5,7 @@ public class ContinuousRoatation : MonoBehaviour {
 	public Vector3 _Rotation = new Vector3(0, 0, 0);
 
 	private Transform mTransform;
-	private Vector3 tTemp = new Vector3(0, 0, 0);
+	private Vector3 mvFrameRotation = new Vector3(0, 0, 0);
 
 	void Start () {
 		mTransform = transform;
@@ -14,7 +14,7 @@ public class ContinuousRoatation : MonoBehaviour {
 	void Update()
 	{
 		float deltaTime = Time.deltaTime;
-		tTemp.Set(_Rotation.x * deltaTime, _Rotation.y * deltaTime, _Rotation.z * deltaTime);
-		mTransform.Rotate(tTemp, Space.Self);
+		mvFrameRotation.Set(_Rotation.x * deltaTime, _Rotation.y * deltaTime, _Rotation.z * deltaTime);
+		mTransform.Rotate(mvFrameRotation, Space.Self);
 	}
 }

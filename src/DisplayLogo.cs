@@ -27,9 +27,9 @@ public class DisplayLogo : MenuItemManager
 		Vector3 tempScale = _Logo.transform.localScale;
 		_Logo.transform.localScale = new Vector3(0,0,0);
 		CScaleTo bounceIn = CScaleTo.Scale(_Logo.transform, tempScale, 1.0f);
-		CEaseElastic easeInD = CEaseElastic.EaseWith(bounceIn, EaseType.EaseOut);
-		CCallFunc continueHolder = CCallFunc.CallBackWith(AnimationComplete);
-		CSequence bounceInLogo = CSequence.SequenceWithActions(easeInD, continueHolder);
+		CEaseElastic bounceEase = CEaseElastic.EaseWith(bounceIn, EaseType.EaseOut);
+		CCallFunc completeCall = CCallFunc.CallBackWith(AnimationComplete);
+		CSequence bounceInLogo = CSequence.SequenceWithActions(bounceEase, completeCall);
 		mActionSet = CActionSet.CreateWithMainAction(bounceInLogo, null, eActionUpdateMode.Update, eActionTimeMode.FPSIndependant);
 		CSharedActionsHandler.Instance.RunActionSet(mActionSet);
 	}

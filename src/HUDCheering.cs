@@ -143,8 +143,8 @@ public class HUDCheering : MenuItemManager
         _UnlockedBall.StopAnimating();
         _TrickShotNum.StopAnimating();
 
-        MenuScreenManager _MenuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
-        _MenuScreenManager.RemoveMenuScreen(this);
+        MenuScreenManager menuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
+        menuScreenManager.RemoveMenuScreen(this);
 
         if (GamePlayHandler._CurrentGameMode == eGameMode.QuickStrike || GamePlayHandler._CurrentGameMode == eGameMode.PassAndPlay)
         {

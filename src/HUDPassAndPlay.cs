@@ -45,8 +45,8 @@ public class HUDPassAndPlay : MenuItemManager
         {
 
             Register._GamePlayHandler.SetPause(true);
-            MenuScreenManager _MenuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
-            _MenuScreenManager.LoadScreen("PausePassAndPlay");
+            MenuScreenManager menuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
+            menuScreenManager.LoadScreen("PausePassAndPlay");
 
             _ScoreIndicatorItem.AnimationTo("Start");
             _ScoreCardBG.AnimationTo("Start");
@@ -165,8 +165,8 @@ public class HUDPassAndPlay : MenuItemManager
             
 
             Register._GamePlayHandler.SetPause(true);
-            MenuScreenManager _MenuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
-            _MenuScreenManager.LoadScreen("PausePassAndPlay");
+            MenuScreenManager menuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
+            menuScreenManager.LoadScreen("PausePassAndPlay");
 
             _ScoreIndicatorItem.AnimationTo("Start");
             _ScoreCardBG.AnimationTo("Start");

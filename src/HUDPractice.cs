@@ -40,8 +40,8 @@ public class HUDPractice : MenuItemManager
         if (strButtonName == "Button_Pause")
         {
             Register._GamePlayHandler.SetPause(true);
-            MenuScreenManager _MenuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
-            _MenuScreenManager.LoadScreen("PausePractice");
+            MenuScreenManager menuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
+            menuScreenManager.LoadScreen("PausePractice");
 
             _PinIndicatorItem.AnimationTo("Start");
             _PauseButton.AnimationTo("Start");
@@ -123,8 +123,8 @@ public class HUDPractice : MenuItemManager
         if (Input.GetKeyDown(KeyCode.Escape) && !mbIsAnimating && !mbPaused)
         {
             Register._GamePlayHandler.SetPause(true);
-            MenuScreenManager _MenuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
-            _MenuScreenManager.LoadScreen("PausePractice");
+            MenuScreenManager menuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
+            menuScreenManager.LoadScreen("PausePractice");
 
             _PinIndicatorItem.AnimationTo("Start");
             _Indicator.AnimationTo("Show");

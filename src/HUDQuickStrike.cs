@@ -40,8 +40,8 @@ public class HUDQuickStrike : MenuItemManager
         if (strButtonName == "Button_Pause")
         {
             Register._GamePlayHandler.SetPause(true);
-            MenuScreenManager _MenuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
-            _MenuScreenManager.LoadScreen("PauseQuickStrike");
+            MenuScreenManager menuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
+            menuScreenManager.LoadScreen("PauseQuickStrike");
 
             _ScoreIndicatorItem.AnimationTo("Start");
             _ScoreCardBG.AnimationTo("Start");
@@ -160,8 +160,8 @@ public class HUDQuickStrike : MenuItemManager
         if (Input.GetKeyDown(KeyCode.Escape) && !mbIsAnimating && !mbPaused)
         {
             Register._GamePlayHandler.SetPause(true);
-            MenuScreenManager _MenuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
-            _MenuScreenManager.LoadScreen("PauseQuickStrike");
+            MenuScreenManager menuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
+            menuScreenManager.LoadScreen("PauseQuickStrike");
 
             _ScoreIndicatorItem.AnimationTo("Start");
             _ScoreCardBG.AnimationTo("Start");

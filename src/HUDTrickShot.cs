@@ -34,8 +34,8 @@ public class HUDTrickShot : MenuItemManager
         if (strButtonName == "Button_Pause")
         {
             Register._GamePlayHandler.SetPause(true);
-            MenuScreenManager _MenuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
-            _MenuScreenManager.LoadScreen("PauseTrickShot");
+            MenuScreenManager menuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
+            menuScreenManager.LoadScreen("PauseTrickShot");
             ShowPause(false);
         }
     }
@@ -70,8 +70,8 @@ public class HUDTrickShot : MenuItemManager
         if (Input.GetKeyDown(KeyCode.Escape) && !mbIsAnimating && !mbPaused)
         {
             Register._GamePlayHandler.SetPause(true);
-            MenuScreenManager _MenuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
-            _MenuScreenManager.LoadScreen("PauseTrickShot");
+            MenuScreenManager menuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
+            menuScreenManager.LoadScreen("PauseTrickShot");
             ShowPause(false);
         }
     }

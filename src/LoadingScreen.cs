@@ -16,7 +16,7 @@ public class LoadingScreen : MenuItemManager
 	void Awake()
 	{
 		foreach (MenuItem menuItem in gameObject.transform.GetComponentsInChildren<MenuItem>())
-		{;
+		{
 			menuItem.SetToState("Start");
 		}
 		

@@ -22,7 +22,7 @@ public class MainMenu : MenuItemManager
 			_RemoveAds.SetDisabled(true);
 		}
 		foreach (MenuItem menuItem in gameObject.transform.GetComponentsInChildren<MenuItem>())
-		{;
+		{
 			menuItem.SetToState("Start");
 		}
 		
@@ -49,17 +49,17 @@ public class MainMenu : MenuItemManager
 		
 		CAnimationFramework.CAction.CDelayTime delay = CAnimationFramework.CAction.CDelayTime.Delay (0.5f);
 
-		CAnimationFramework.CAction.CScaleTo nscale = CAnimationFramework.CAction.CScaleTo.Scale (_Hand.transform, scale, 1f);
-        CAnimationFramework.CAction.CEaseElastic ne = CAnimationFramework.CAction.CEaseElastic.EaseWith (nscale, CAnimationFramework.CAction.EaseType.EaseOut);
-		CAnimationFramework.CAction.CScaleTo nscale1 = CAnimationFramework.CAction.CScaleTo.Scale (_Hand.transform, scale * 0.75f, 1f);
-        CAnimationFramework.CAction.CScaleTo nscale2 = CAnimationFramework.CAction.CScaleTo.Scale (_Hand.transform, scale * 1f, 1f);
-		CAnimationFramework.CAction.CSequence seq1 = CAnimationFramework.CAction.CSequence.SequenceWithActions (nscale1, nscale2);
+		CAnimationFramework.CAction.CScaleTo grow = CAnimationFramework.CAction.CScaleTo.Scale (_Hand.transform, scale, 1f);
+        CAnimationFramework.CAction.CEaseElastic growEase = CAnimationFramework.CAction.CEaseElastic.EaseWith (grow, CAnimationFramework.CAction.EaseType.EaseOut);
+		CAnimationFramework.CAction.CScaleTo pulseShrink = CAnimationFramework.CAction.CScaleTo.Scale (_Hand.transform, scale * 0.75f, 1f);
+        CAnimationFramework.CAction.CScaleTo pulseGrow = CAnimationFramework.CAction.CScaleTo.Scale (_Hand.transform, scale, 1f);
+		CAnimationFramework.CAction.CSequence pulse = CAnimationFramework.CAction.CSequence.SequenceWithActions (pulseShrink, pulseGrow);
 		// A count of -1 is passed so the 0.75x to 1x pulse keeps repeating until OnDestroy stops
 		// the action set.
-		CAnimationFramework.CAction.CRepeat repeat = CAnimationFramework.CAction.CRepeat.Repeat (seq1, -1);
+		CAnimationFramework.CAction.CRepeat repeat = CAnimationFramework.CAction.CRepeat.Repeat (pulse, -1);
 		
 		
-		CAnimationFramework.CAction.CSequence seq = CAnimationFramework.CAction.CSequence.SequenceWithActions (set, delay, ne, repeat);
+		CAnimationFramework.CAction.CSequence seq = CAnimationFramework.CAction.CSequence.SequenceWithActions (set, delay, growEase, repeat);
 		
 		mActionSet = CAnimationFramework.CAction.CActionSet.CreateWithMainAction (seq, CAnimationFramework.CAction.eActionUpdateMode.Update, CAnimationFramework.CAction.eActionTimeMode.FPSDependant);
 		CAnimationFramework.CAction.CSharedActionsHandler.Instance.RunActionSet (mActionSet);
@@ -104,7 +104,7 @@ public class MainMenu : MenuItemManager
 		if(strButtonName == "Button_Practice" && mbtutorial == false)
 		{
 			// ModeNo is persisted as 1 Practice, 2 Quick Strike, 3 Pass and Play, 4 Trick Shot.
-			PlayerPrefs.SetInt ("ModeNo", 1);
+			PlayerPrefs.SetInt ("ModeNo", (int)eGameMode.Practice);
 			MenuScreenManager mainMenu = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
 			// Practice reuses the Quick Strike ball-select screen and only changes its title text.
 			BallSelectQuickStrike menu = (BallSelectQuickStrike) mainMenu.LoadScreen("BallSelectQuickStrike");
@@ -113,14 +113,14 @@ public class MainMenu : MenuItemManager
 		}
 		else if(strButtonName == "Button_QuickStrike")
 		{
-			PlayerPrefs.SetInt ("ModeNo", 2);
+			PlayerPrefs.SetInt ("ModeNo", (int)eGameMode.QuickStrike);
 			MenuScreenManager mainMenu = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
 			mainMenu.LoadScreen("BallSelectQuickStrike");
 			mainMenu.RemoveMenuScreen(this);
 		}
 		else if(strButtonName == "Button_PassNPlay" && mbtutorial == false)
 		{
-			PlayerPrefs.SetInt ("ModeNo", 3);
+			PlayerPrefs.SetInt ("ModeNo", (int)eGameMode.PassAndPlay);
 			MenuScreenManager mainMenu = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
 			mainMenu.LoadScreen("BallSelectPassAndPlay");
 			mainMenu.RemoveMenuScreen(this);
@@ -128,7 +128,7 @@ public class MainMenu : MenuItemManager
 		
 		else if(strButtonName == "Button_TrickShot" && mbtutorial == false)
 		{
-			PlayerPrefs.SetInt ("ModeNo", 4);
+			PlayerPrefs.SetInt ("ModeNo", (int)eGameMode.TrickShot);
 			MenuScreenManager mainMenu = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
 			mainMenu.LoadScreen("TrickShotLevelSelection");
 			mainMenu.RemoveMenuScreen(this);

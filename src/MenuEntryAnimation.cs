@@ -9,8 +9,8 @@ public class MenuEntryAnimation : MonoBehaviour {
     private Vector3 mvScale;
     private Vector3 mvPosition;
 
-    private float mvDefaultRatio;
-    private float mvCurrentScreenRatio;
+    private float mfDefaultRatio;
+    private float mfCurrentScreenRatio;
     private Vector3 mvObjPos;
     private Vector3 mvObjScale;
     public float mfResolutionFactor;
@@ -36,9 +36,9 @@ public class MenuEntryAnimation : MonoBehaviour {
 	void Start () {
         // Layouts are authored for 4:3. The factor is current aspect over that, e.g. 16:9 gives
         // 1.778 / 1.333 = 1.333.
-        mvDefaultRatio = (float)4 / (float)3;
-        mvCurrentScreenRatio = (float)(Screen.width) / (float)(Screen.height);
-        mfResolutionFactor = mvCurrentScreenRatio / mvDefaultRatio;
+        mfDefaultRatio = 4f / 3f;
+        mfCurrentScreenRatio = (float)(Screen.width) / (float)(Screen.height);
+        mfResolutionFactor = mfCurrentScreenRatio / mfDefaultRatio;
 
         // Only x and y scale; z keeps its authored value. Start runs once, so values set later are
         // not adjusted.
@@ -91,9 +91,9 @@ public class MenuEntryAnimation : MonoBehaviour {
 		}
 		
 		// All four actions run together. callBack is passed to the action set.
-		CSpawnAction mSpawnAction = CSpawnAction.SpawnWithActions(moveAction, scaleAction, rotateAction, colorChangeAction);
+		CSpawnAction spawnAction = CSpawnAction.SpawnWithActions(moveAction, scaleAction, rotateAction, colorChangeAction);
 		
-		CActionSet actionSet = CActionSet.CreateWithMainAction(mSpawnAction, callBack, eActionUpdateMode.Update, eActionTimeMode.FPSDependant );
+		CActionSet actionSet = CActionSet.CreateWithMainAction(spawnAction, callBack, eActionUpdateMode.Update, eActionTimeMode.FPSDependant );
 		CSharedActionsHandler.Instance.RunActionSet(actionSet);
 	}
 

@@ -10,8 +10,8 @@ public class MenuExitAnimation : MonoBehaviour {
     private Vector3 mvScale;
     private Vector3 mvPosition;
 
-    private float mvDefaultRatio;
-    private float mvCurrentScreenRatio;
+    private float mfDefaultRatio;
+    private float mfCurrentScreenRatio;
     private Vector3 mvObjPos;
     private Vector3 mvObjScale;
     public float mfResolutionFactor;
@@ -39,9 +39,9 @@ public class MenuExitAnimation : MonoBehaviour {
     void Start()
     {
         // Same 4:3 baseline as the entry animation, e.g. a 16:9 screen gives a factor of 1.333.
-        mvDefaultRatio = (float)4 / (float)3;
-        mvCurrentScreenRatio = (float)(Screen.width) / (float)(Screen.height);
-        mfResolutionFactor = mvCurrentScreenRatio / mvDefaultRatio;
+        mfDefaultRatio = 4f / 3f;
+        mfCurrentScreenRatio = (float)(Screen.width) / (float)(Screen.height);
+        mfResolutionFactor = mfCurrentScreenRatio / mfDefaultRatio;
 
         // Only x and y scale, once, in Start.
         if (_bAdjustSizeAccordingToScreen)
@@ -82,10 +82,10 @@ public class MenuExitAnimation : MonoBehaviour {
 		CRotateTo rotateAction = CRotateTo.Rotate(tempTransform, _vEndRotation, _fRotate);
 		CChangeSpriteColorTo colorChangeAction = CChangeSpriteColorTo.ChangeColor(gameObject.GetComponent<SpriteRenderer>(), _colEndColor, _fColorChange);
 		
-		CSpawnAction mSpawnAction = CSpawnAction.SpawnWithActions(moveAction, scaleAction, rotateAction, colorChangeAction);
+		CSpawnAction spawnAction = CSpawnAction.SpawnWithActions(moveAction, scaleAction, rotateAction, colorChangeAction);
 		
 		// AnimationComplete is empty, so the caller gets no notice when the exit ends.
-		CActionSet actionSet = CActionSet.CreateWithMainAction(mSpawnAction, AnimationComplete, eActionUpdateMode.Update, eActionTimeMode.FPSDependant );
+		CActionSet actionSet = CActionSet.CreateWithMainAction(spawnAction, AnimationComplete, eActionUpdateMode.Update, eActionTimeMode.FPSDependant );
 		CSharedActionsHandler.Instance.RunActionSet(actionSet);
 	}
     private void AnimationComplete()

@@ -67,10 +67,10 @@ public class MenuItem : MonoBehaviour {
 	
 	public virtual void SetToState(string animationState)
 	{
-		MenuItemAnimation manimationController = gameObject.GetComponent<MenuItemAnimation>();
-		if(manimationController != null) 
+		MenuItemAnimation animationController = gameObject.GetComponent<MenuItemAnimation>();
+		if(animationController != null) 
 		{
-			manimationController.SetToState(animationState);
+			animationController.SetToState(animationState);
 		}
 	}
 }

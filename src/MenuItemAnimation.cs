@@ -103,25 +103,25 @@ public class MenuItemAnimation : MonoBehaviour
 			float tAspectRatio = 4f/3f;
 			float tScreenRatio = (float)Screen.width/(float)Screen.height;
 			float tScreenAspectRatio = tScreenRatio / tAspectRatio;
-			float tScreenHeight =  _CameraSize * tAspectRatio;
-			float tScreenWidth = _CameraSize * tScreenRatio;
+			float tDesignHalfWidth =  _CameraSize * tAspectRatio;
+			float tScreenHalfWidth = _CameraSize * tScreenRatio;
 
 			float tXPos = tNewData._Position.x;
-			float tYPos = tNewData._Position.x;
+			float tNewXPos = tNewData._Position.x;
 			switch(_HorizontalAlignment)
 			{
 			case eHorizontalAlignment.Left:
 				//item is left aligned.
-				tYPos = - tScreenHeight - tXPos;
-				tYPos = -tScreenWidth - tYPos;
+				tNewXPos = - tDesignHalfWidth - tXPos;
+				tNewXPos = -tScreenHalfWidth - tNewXPos;
 				break;
 			case eHorizontalAlignment.Right:
 				//item is right aligned.
-				tYPos = tScreenHeight - tXPos;
-				tYPos = tScreenWidth - tYPos;
+				tNewXPos = tDesignHalfWidth - tXPos;
+				tNewXPos = tScreenHalfWidth - tNewXPos;
 				break;
 			}
-			tNewData._Position.x = tYPos;
+			tNewData._Position.x = tNewXPos;
 
 			if(_ScaleProportionateToScreen)
 			{
@@ -155,15 +155,15 @@ public class MenuItemAnimation : MonoBehaviour
 		if(createNewIfRequired && tState == null)
 		{
 			//create a new states
-			MenuItemStateData[] tTemp = _AnimationData;
-			_AnimationData = new MenuItemStateData[tTemp.Length + 1];
-			for(int i=0;i<tTemp.Length;i++)
+			MenuItemStateData[] tOldData = _AnimationData;
+			_AnimationData = new MenuItemStateData[tOldData.Length + 1];
+			for(int i=0;i<tOldData.Length;i++)
 			{
-				_AnimationData[i] = tTemp[i];
+				_AnimationData[i] = tOldData[i];
 			}
-			_AnimationData[tTemp.Length] = new MenuItemStateData();
-			_AnimationData[tTemp.Length]._StateName = animationState;
-			tState = _AnimationData[tTemp.Length];
+			_AnimationData[tOldData.Length] = new MenuItemStateData();
+			_AnimationData[tOldData.Length]._StateName = animationState;
+			tState = _AnimationData[tOldData.Length];
 		}
 		return tState;
 	}
@@ -181,13 +181,13 @@ public class MenuItemAnimation : MonoBehaviour
 		}
 		if(tState != null)
 		{
-			MenuItemStateData[] tTemp = _AnimationData;
-			_AnimationData = new MenuItemStateData[tTemp.Length-1];
-			for(int i=0,j=0;i<tTemp.Length;i++)
+			MenuItemStateData[] tOldData = _AnimationData;
+			_AnimationData = new MenuItemStateData[tOldData.Length-1];
+			for(int i=0,j=0;i<tOldData.Length;i++)
 			{
-				if(tTemp[i] != tState)
+				if(tOldData[i] != tState)
 				{
-					_AnimationData[j] = tTemp[i];
+					_AnimationData[j] = tOldData[i];
 					j++;
 				}
 			}

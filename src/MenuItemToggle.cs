@@ -83,7 +83,7 @@ public class MenuItemToggle : MenuItem {
 			
 			meState = eButtonState.Highlight;
 			// The highlight previews the next state's image and wraps to index 0 after the last.
-			mSpriteRenderer.sprite = _StateImages[(_CurrentIndex + 1)%_StateImages.Length];;
+			mSpriteRenderer.sprite = _StateImages[(_CurrentIndex + 1)%_StateImages.Length];
 		}
 	}
 	

@@ -42,9 +42,9 @@ public class MenuScreenManager : MonoBehaviour
 
 		if(tTempScreen != null)
 		{	
-			GameObject mTempScreen = GameObject.Instantiate(tTempScreen,_UICamera.transform.position+_UICamera.transform.forward*tCameraPos,Quaternion.identity) as GameObject;
+			GameObject tScreen = GameObject.Instantiate(tTempScreen,_UICamera.transform.position+_UICamera.transform.forward*tCameraPos,Quaternion.identity);
 
-			tMenuItemManager = mTempScreen.GetComponent<MenuItemManager>();
+			tMenuItemManager = tScreen.GetComponent<MenuItemManager>();
 			tMenuItemManager.name = tTempScreen.name;
 			tMenuItemManager.Initialize(_UICamera);
 			_ActiveItemManagers.Add(tMenuItemManager);

@@ -23,9 +23,9 @@ public class MenuScreenManagerHandler
 		mScreenManagers[name] = manager;
 	}
 
-	public void RemoveScreenManager(string manager)
+	public void RemoveScreenManager(string name)
 	{
-		mScreenManagers.Remove(manager);
+		mScreenManagers.Remove(name);
 	}
 
 	public MenuScreenManager GetMenuScreenManager(string name)

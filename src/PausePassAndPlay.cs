@@ -15,7 +15,7 @@ public class PausePassAndPlay : MenuItemManager
 		// with 3.
 		CAdmobHelper.Instance.ShowInterstitialAds (3);
 		foreach (MenuItem menuItem in gameObject.transform.GetComponentsInChildren<MenuItem>())
-		{;
+		{
 			menuItem.SetToState("Start");
 		}
 		
@@ -51,10 +51,9 @@ public class PausePassAndPlay : MenuItemManager
 			mainMenu.RemoveMenuScreen(this);
 			// Looked up after this screen is removed; the cast assumes the Pass and Play HUD is
 			// the active screen with that name.
-			MenuItemManager hud = mainMenu.GetActiveMenuItemManager ("HUDPassAndPlay");
-			HUDPassAndPlay hu1 = (HUDPassAndPlay)hud;
-			hu1.ShowPause(true);
-			hu1._PinIndicatorItem.AnimationTo("Enter");
+			HUDPassAndPlay hud = (HUDPassAndPlay)mainMenu.GetActiveMenuItemManager ("HUDPassAndPlay");
+			hud.ShowPause(true);
+			hud._PinIndicatorItem.AnimationTo("Enter");
 		}
 		else if (strButtonName == "Button_Restart")
 		{
@@ -101,11 +100,11 @@ public class PausePassAndPlay : MenuItemManager
 	
 	void SetScores()
 	{
-		PlayerScoreData data = ScoreKeeper.Instance.GetScoreDataForPlayer(0);
-		_ScoreCard1.UpdateScoresWith(data,0);
+		PlayerScoreData scoreData1 = ScoreKeeper.Instance.GetScoreDataForPlayer(0);
+		_ScoreCard1.UpdateScoresWith(scoreData1,0);
 		
-		PlayerScoreData data1 = ScoreKeeper.Instance.GetScoreDataForPlayer(1);
-		_ScoreCard2.UpdateScoresWith(data1,1);
+		PlayerScoreData scoreData2 = ScoreKeeper.Instance.GetScoreDataForPlayer(1);
+		_ScoreCard2.UpdateScoresWith(scoreData2,1);
 	}
 	public override void CheckBackButtonPressed()
 	{
@@ -115,10 +114,9 @@ public class PausePassAndPlay : MenuItemManager
 			Register._GamePlayHandler.SetPause(false);
 			MenuScreenManager mainMenu = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
 			mainMenu.RemoveMenuScreen(this);
-			MenuItemManager hud = mainMenu.GetActiveMenuItemManager ("HUDPassAndPlay");
-			HUDPassAndPlay hu1 = (HUDPassAndPlay)hud;
-			hu1.ShowPause(true);
-			hu1._PinIndicatorItem.AnimationTo("Enter");
+			HUDPassAndPlay hud = (HUDPassAndPlay)mainMenu.GetActiveMenuItemManager ("HUDPassAndPlay");
+			hud.ShowPause(true);
+			hud._PinIndicatorItem.AnimationTo("Enter");
 		}
 	}
 }

@@ -12,7 +12,7 @@ public class PausePractice : MenuItemManager
 		// Called on every pause with the same value as the other pause screens.
 		CAdmobHelper.Instance.ShowInterstitialAds (3);
 		foreach (MenuItem menuItem in gameObject.transform.GetComponentsInChildren<MenuItem>())
-		{;
+		{
 			menuItem.SetToState("Start");
 		}
 		

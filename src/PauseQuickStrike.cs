@@ -17,7 +17,7 @@ public class PauseQuickStrike : MenuItemManager
 	{
         CAdmobHelper.Instance.ShowInterstitialAds (3);
 		foreach (MenuItem menuItem in gameObject.transform.GetComponentsInChildren<MenuItem>())
-		{;
+		{
 			menuItem.SetToState("Start");
 		}
 		
@@ -50,10 +50,9 @@ public class PauseQuickStrike : MenuItemManager
 			Register._GamePlayHandler.SetPause(false);
 			MenuScreenManager mainMenu = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
 			mainMenu.RemoveMenuScreen(this);
-			MenuItemManager hud = mainMenu.GetActiveMenuItemManager ("HUDQuickStrike");
-			HUDQuickStrike hu1 = (HUDQuickStrike)hud;
-			hu1.ShowPause(true);
-            hu1._PinIndicatorItem.AnimationTo ("Enter");
+			HUDQuickStrike hud = (HUDQuickStrike)mainMenu.GetActiveMenuItemManager ("HUDQuickStrike");
+			hud.ShowPause(true);
+            hud._PinIndicatorItem.AnimationTo ("Enter");
 		}
 		else if (strButtonName == "Button_Restart")
 		{
@@ -129,10 +128,9 @@ public class PauseQuickStrike : MenuItemManager
 			Register._GamePlayHandler.SetPause(false);
 			MenuScreenManager mainMenu = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
 			mainMenu.RemoveMenuScreen(this);
-			MenuItemManager hud = mainMenu.GetActiveMenuItemManager ("HUDQuickStrike");
-			HUDQuickStrike hu1 = (HUDQuickStrike)hud;
-			hu1.ShowPause(true);
-			hu1._PinIndicatorItem.AnimationTo("Enter");
+			HUDQuickStrike hud = (HUDQuickStrike)mainMenu.GetActiveMenuItemManager ("HUDQuickStrike");
+			hud.ShowPause(true);
+			hud._PinIndicatorItem.AnimationTo("Enter");
 		}
 	}
 }

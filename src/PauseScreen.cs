@@ -20,10 +20,9 @@ public class PauseScreen : MenuItemManager
         CAdmobHelper.Instance.ShowInterstitialAds(3);
 
 		// Every child item is put in its "Start" state before DoEntryAnimation runs in Start.
-		MenuItem[] mMenuItemArray = gameObject.transform.GetComponentsInChildren<MenuItem>();
-		foreach(MenuItem loop_menuItem in mMenuItemArray)
+		foreach(MenuItem menuItem in gameObject.transform.GetComponentsInChildren<MenuItem>())
 		{
-			loop_menuItem.SetToState("Start");
+			menuItem.SetToState("Start");
 		}
 
 		SetSoundButtonState();
@@ -63,9 +62,8 @@ public class PauseScreen : MenuItemManager
 			MenuScreenManager mMenuScreenManager=MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
 			mMenuScreenManager.RemoveMenuScreen(this);
 
-			MenuItemManager mMenuItemManager=mMenuScreenManager.GetActiveMenuItemManager("GameplayHUD");
 			// The active "GameplayHUD" manager must be a GameplayHUD, or this cast throws.
-			GameplayHUD mGamePlayHUD=(GameplayHUD)mMenuItemManager;
+			GameplayHUD mGamePlayHUD=(GameplayHUD)mMenuScreenManager.GetActiveMenuItemManager("GameplayHUD");
 			mGamePlayHUD.ShowPause(true);
 			mGamePlayHUD._PinIndicatorItem.AnimationTo("Enter",null);
 		}

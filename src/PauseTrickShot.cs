@@ -12,10 +12,9 @@ public class PauseTrickShot : MenuItemManager
         // An interstitial ad is requested every time this menu is created.
         CAdmobHelper.Instance.ShowInterstitialAds(3);
 
-		MenuItem[] mMenuItemArray = gameObject.transform.GetComponentsInChildren<MenuItem>();
-		foreach(MenuItem loop_menuItem in mMenuItemArray)
+		foreach(MenuItem menuItem in gameObject.transform.GetComponentsInChildren<MenuItem>())
 		{
-			loop_menuItem.SetToState("Start");
+			menuItem.SetToState("Start");
 		}
 		
 		SetSoundButtonState();
@@ -47,10 +46,9 @@ public class PauseTrickShot : MenuItemManager
 			MenuScreenManager mMenuScreenManager=MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
 			mMenuScreenManager.RemoveMenuScreen(this);
 			
-			MenuItemManager mMenuItemManager=mMenuScreenManager.GetActiveMenuItemManager("HUDTrickShot");
 			// The active "HUDTrickShot" manager must be a HUDTrickShot, or this cast throws.
-			HUDTrickShot mGamePlayHUD=(HUDTrickShot)mMenuItemManager;
-			mGamePlayHUD.ShowPause(true);
+			HUDTrickShot trickShotHUD=(HUDTrickShot)mMenuScreenManager.GetActiveMenuItemManager("HUDTrickShot");
+			trickShotHUD.ShowPause(true);
 		}
 		else if(strButtonName=="Button_Restart")
 		{
@@ -115,9 +113,8 @@ public class PauseTrickShot : MenuItemManager
 			MenuScreenManager mMenuScreenManager=MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
 			mMenuScreenManager.RemoveMenuScreen(this);
 			
-			MenuItemManager mMenuItemManager=mMenuScreenManager.GetActiveMenuItemManager("HUDTrickShot");
-			HUDTrickShot mGamePlayHUD=(HUDTrickShot)mMenuItemManager;
-			mGamePlayHUD.ShowPause(true);
+			HUDTrickShot trickShotHUD=(HUDTrickShot)mMenuScreenManager.GetActiveMenuItemManager("HUDTrickShot");
+			trickShotHUD.ShowPause(true);
 		}
 	}
 }

@@ -83,23 +83,23 @@ public class TrickShotLevelSelection : MenuItemManager
         }
         else if (strButtonName == "Button_Back")
         {
-            MenuScreenManager _MenuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
-            _MenuScreenManager.LoadScreen("MainMenu");
-            _MenuScreenManager.RemoveMenuScreen(this);
+            MenuScreenManager menuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
+            menuScreenManager.LoadScreen("MainMenu");
+            menuScreenManager.RemoveMenuScreen(this);
         }
         else if (strButtonName.Contains("Button_Level"))
         {
             // "Button_Level3" becomes "3"; if parsing fails, the level stays 0.
             string strLevelNumber = strButtonName.Replace("Button_Level", string.Empty);
-            MenuScreenManager _MenuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
-            _MenuScreenManager.RemoveMenuScreen(this);
+            MenuScreenManager menuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
+            menuScreenManager.RemoveMenuScreen(this);
 
-            int fLevelNumber = 0;
-            int.TryParse(strLevelNumber, out fLevelNumber);
+            int iLevelNumber = 0;
+            int.TryParse(strLevelNumber, out iLevelNumber);
 
             // Level number = page * 10 + button number; for example page 1, button 3 gives level
             // 13.
-            PlayerPrefs.SetInt(Common.CurrentLevelNumber, (miPageNo * 10) + fLevelNumber);
+            PlayerPrefs.SetInt(Common.CurrentLevelNumber, (miPageNo * 10) + iLevelNumber);
 
             Register._GamePlayHandler.LoadGame();
 
@@ -197,9 +197,9 @@ public class TrickShotLevelSelection : MenuItemManager
     {
         if (Input.GetKeyDown(KeyCode.Escape) && !mbIsAnimating)
         {
-            MenuScreenManager _MenuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
-            _MenuScreenManager.LoadScreen("MainMenu");
-            _MenuScreenManager.RemoveMenuScreen(this);
+            MenuScreenManager menuScreenManager = MenuScreenManagerHandler.Instance.GetMenuScreenManager("Main");
+            menuScreenManager.LoadScreen("MainMenu");
+            menuScreenManager.RemoveMenuScreen(this);
         }
     }
 
