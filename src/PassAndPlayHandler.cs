@@ -37,7 +37,7 @@ public class PassAndPlayHandler : GameModeHandler
         GameObject gameHandlerObject = new GameObject();
         gameHandlerObject.name = "PassAndPlay";
         
-        return (PassAndPlayHandler)gameHandlerObject.AddComponent<PassAndPlayHandler>();
+        return gameHandlerObject.AddComponent<PassAndPlayHandler>();
     }
 
     //*******************
@@ -286,7 +286,7 @@ public class PassAndPlayHandler : GameModeHandler
                 
                 case eScoreState.Hit: 
                     // Range(0, 2) returns 0 or 1, so Great and Nice are equally likely.
-                    randomValue = UnityEngine.Random.Range(0, 2);
+                    randomValue = Random.Range(0, 2);
                     if(randomValue == 0)
                     {
                         hudCheeringObject.AnimateMessage(eAnimatedMessageType.Great);

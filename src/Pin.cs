@@ -161,9 +161,8 @@ public class Pin : MonoBehaviour
 		if(!_IsSleeping && mRigidBody.IsSleeping())
 		{
 			//해당 핀의 4원수를 읽어옴
-			float fRotationDelta = Mathf.Abs(Quaternion.Dot(mDefaultRotation, mTransform.rotation));
-			float fPositionDelta = Vector3.Magnitude(mvInitialPos - mTransform.position);
-			if(fRotationDelta <= 0.99f)
+			float fRotationAlignment = Mathf.Abs(Quaternion.Dot(mDefaultRotation, mTransform.rotation));
+			if(fRotationAlignment <= 0.99f)
 			{
 				_Straight = false;
 			}

@@ -62,23 +62,23 @@ public class PinSetter : MonoBehaviour {
 			CreatePin(index);
 		}
 	}
-	public void CreatePin(ePinType pType, Vector3 vPos, Vector3 vRot, int num = 0)
+	public void CreatePin(ePinType pType, Vector3 vPos, Vector3 vRot, int pinNumber = 0)
 	{
 		GameObject tObject;
 		if(pType == ePinType.Normal)
 		{
-			tObject = Instantiate(_PinPrefab) as GameObject;
+			tObject = Instantiate(_PinPrefab);
 		}
 		else
 		{
-			tObject = Instantiate(_RedPinPrefab) as GameObject;
+			tObject = Instantiate(_RedPinPrefab);
 		}
 		// vPos is an offset from the spawn point in world space, applied before parenting to this
 		// setter.
 		tObject.transform.localPosition = vPos + _PinSpawnPoint.transform.position;
 		tObject.transform.rotation = Quaternion.identity;
 		tObject.transform.parent = gameObject.transform;
-		tObject.name = "Pin_" + num;
+		tObject.name = "Pin_" + pinNumber;
 
 		Pin tPin = tObject.GetComponent<Pin>();
 		// Pin numbers follow list order, so they match the creation index only when the list was
@@ -88,38 +88,38 @@ public class PinSetter : MonoBehaviour {
 		tPin.SaveInitialTransform();
 		mPinList.Add(tPin);
 	}
-	public void CreatePin(int number)
+	public void CreatePin(int pinNumber)
 	{
 		Vector3 vPos = new Vector3(0,0,0);
-		int index = 0;
-		int index2 = 0;
-		if(number == 0)
+		int row = 0;
+		int indexInRow = 0;
+		if(pinNumber == 0)
 		{
-			index = 0;
-			index2 = 0;
+			row = 0;
+			indexInRow = 0;
 		}
-		else if(number >= 1 && number <= 2)
+		else if(pinNumber >= 1 && pinNumber <= 2)
 		{
-			index = 1;
-			index2 = number - 1;
+			row = 1;
+			indexInRow = pinNumber - 1;
 		}
-		else if(number >= 3 && number <= 5)
+		else if(pinNumber >= 3 && pinNumber <= 5)
 		{
-			index = 2;
-			index2 = number - 3;
+			row = 2;
+			indexInRow = pinNumber - 3;
 		}
-		else if(number >= 6 && number <= 10)
+		else if(pinNumber >= 6 && pinNumber <= 10)
 		{
-			index = 3;
-			index2 = number - 6;
+			row = 3;
+			indexInRow = pinNumber - 6;
 		}
 		// Each row sits one spacing further along z and is centred by shifting left half a spacing
 		// per row; pin 4 lands at x = -0.3048 + 0.3048 = 0, z = 2 * 0.264.
-		vPos.z = vPos.z + index * _DistanceBetweenPins.y;
-		vPos.x = vPos.x - _DistanceBetweenPins.x * index / 2f;
-		vPos.x = vPos.x + _DistanceBetweenPins.x * index2;
+		vPos.z = vPos.z + row * _DistanceBetweenPins.y;
+		vPos.x = vPos.x - _DistanceBetweenPins.x * row / 2f;
+		vPos.x = vPos.x + _DistanceBetweenPins.x * indexInRow;
 		vPos.y = vPos.y + _PinHeight;
-		CreatePin(ePinType.Normal, vPos, new Vector3(0,0,0), number);
+		CreatePin(ePinType.Normal, vPos, new Vector3(0,0,0), pinNumber);
 	}
 
 	public void CheckAfterBallHit(System.Action pinSettledCallback)

@@ -36,16 +36,16 @@ public class PinsObserver
 			}
 			else
 			{
-				bool tbStop = true;
+				bool tbAllSettled = true;
 				for(int i = 0; i < mPinList.Count; ++i)
 				{
 					// The loop does not stop early, so every pin is checked on each pass.
 					if(!CheckIfPinIsSettledOrCollected(mPinList[i]))
 					{
-						tbStop = false;
+						tbAllSettled = false;
 					}
 				}
-				if(tbStop == true)
+				if(tbAllSettled == true)
 				{
 					mbChecking = false;
 					mPinsSettledCallback();
@@ -58,19 +58,19 @@ public class PinsObserver
 	/// </summary>
 	public bool CheckIfPinIsSettledOrCollected(Pin tPin)
 	{
-		bool t_tbStop = false;
+		bool tbSettled = false;
 		if(tPin._Collected == true)
 		{
-			t_tbStop = true;
+			tbSettled = true;
 		}
 		else if(tPin._IsSleeping == true)
 		{
-			t_tbStop = true;
+			tbSettled = true;
 		}
 		else if(tPin.enabled == false)
 		{
-			t_tbStop = true;
+			tbSettled = true;
 		}
-		return t_tbStop;
+		return tbSettled;
 	}
 }

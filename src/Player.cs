@@ -52,10 +52,10 @@ public class Player : MonoBehaviour
 	
 	public static Player Create(string playerName, Vector3 throwPosition, int playerType, int ballType, bool isAI)
 	{
-		GameObject gameObject = new GameObject();
-		gameObject.name = "Player";
+		GameObject playerObject = new GameObject();
+		playerObject.name = "Player";
 		
-		Player player = gameObject.AddComponent<Player>();
+		Player player = playerObject.AddComponent<Player>();
 		player.SetPlayerDetails(playerName, throwPosition,playerType,ballType,isAI);
 		
 		return player;
@@ -101,7 +101,7 @@ public class Player : MonoBehaviour
 		
 		mBallTransform.localScale = new Vector3(0,0,0);
 
-		GameObject playerDirectionControl = (GameObject) Instantiate(Register._GamePlayHandler._PlayerDirectionControlPrefab);
+		GameObject playerDirectionControl = Instantiate(Register._GamePlayHandler._PlayerDirectionControlPrefab);
 		mPlayerDirectionControl = playerDirectionControl.GetComponent<PlayerDirectionControl>();
 		mPlayerDirectionControl.transform.position = mBallTransform.position;
 		mPlayerDirectionControl.SetPlayerThrowDirection(new Vector3(0,-90,0));
@@ -218,11 +218,11 @@ public class Player : MonoBehaviour
 			
 			Vector3 tempPos = mBallTransform.position;
 			
-			float yPlusFind = hitPoint.y - tempPos.y;
+			float yOffset = hitPoint.y - tempPos.y;
 			
 			// Only near-horizontal drags move the ball; anything larger is treated as the start of
 			// a swipe.
-			if(Mathf.Abs(yPlusFind) <= 0.1f)
+			if(Mathf.Abs(yOffset) <= 0.1f)
 			{
 				tempPos.x = hitPoint.x;
 				

@@ -136,7 +136,7 @@ public class PlayerScoreData
 			_FrameScores[_CurrentFrameNumber]._ScoreChance1 = downedPins;
 			EvaluatePreviousPendingScore(downedPins,_CurrentFrameNumber);
 			
-			if(downedPins == 10)
+			if(downedPins == miTotalPins)
 			{
 				eState = eScoreState.Strike;
 				
@@ -177,7 +177,7 @@ public class PlayerScoreData
 			
 			EvaluatePreviousPendingScore(downedPins,_CurrentFrameNumber);
 			
-			if(downedPins == 10)
+			if(downedPins == miTotalPins)
 			{
 				if(isLastFrame == false && _BonusActive == false)
 				{
@@ -204,7 +204,7 @@ public class PlayerScoreData
 				
 				// Knocking down the rest of the rack on the second roll scores as a spare, or as a
 				// strike in the bonus case.
-				if((_FrameScores[_CurrentFrameNumber]._ScoreChance1 + _FrameScores[_CurrentFrameNumber]._ScoreChance2) == 10)
+				if((_FrameScores[_CurrentFrameNumber]._ScoreChance1 + _FrameScores[_CurrentFrameNumber]._ScoreChance2) == miTotalPins)
 				{
 					if(isLastFrame == false && _BonusActive == false)
 					{
@@ -245,7 +245,7 @@ public class PlayerScoreData
 			// pins left by a strike and a lesser second roll) and goes to _BonusScore, outside the
 			// frame array.
 			int downedPins = miTotalPins - remainingPins.Count;
-			if(_FrameScores[_CurrentFrameNumber]._ScoreChance1 == 10 && _FrameScores[_CurrentFrameNumber]._ScoreChance2 < 10)
+			if(_FrameScores[_CurrentFrameNumber]._ScoreChance1 == miTotalPins && _FrameScores[_CurrentFrameNumber]._ScoreChance2 < miTotalPins)
 			{
 				downedPins -= _FrameScores[_CurrentFrameNumber]._ScoreChance2;
 			}
@@ -253,7 +253,7 @@ public class PlayerScoreData
 				
 			EvaluatePreviousPendingScore(downedPins,_CurrentFrameNumber);
 			
-			if(downedPins == 10)
+			if(downedPins == miTotalPins)
 			{
  				eState = eScoreState.Strike;
 			}

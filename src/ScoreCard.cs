@@ -26,20 +26,20 @@ public class ScoreCard : MonoBehaviour
 			_PlayerName.text=scoreData._PlayerName;
 
 		if(_PlayerNumber!=null)
-			_PlayerNumber.text=string.Concat(string.Empty,(playerNumber+1));
+			_PlayerNumber.text=(playerNumber+1).ToString();
 
 		int frameCount=scoreData._FrameScores.Length;
 
 		// The running total only grows on completed frames. The current frame shows "-".
 		int finalScore=0;
-		for(int loop=0;loop<frameCount;loop++)
+		for(int frameIndex=0;frameIndex<frameCount;frameIndex++)
 		{
 			//each frame contains 2 chances
-			int chanceTextIndex1=(loop*2);
-			int chanceTextIndex2=(loop*2+1);
+			int chanceTextIndex1=(frameIndex*2);
+			int chanceTextIndex2=(frameIndex*2+1);
 
-			int chance1=scoreData._FrameScores[loop]._ScoreChance1;
-			int chance2=scoreData._FrameScores[loop]._ScoreChance2;
+			int chance1=scoreData._FrameScores[frameIndex]._ScoreChance1;
+			int chance2=scoreData._FrameScores[frameIndex]._ScoreChance2;
 			int bonusChance=scoreData._BonusScore;
 
 			string scoreT1=string.Empty;
@@ -47,12 +47,12 @@ public class ScoreCard : MonoBehaviour
 			string scoreTB=string.Empty;
 			string scoreFrame=string.Empty;
 			
-			bool isCurrentFrame=(loop==scoreData._CurrentFrameNumber);
-			bool isLastFrame=(loop==frameCount-1);
-			int currentFrameScore=scoreData._FrameScores[loop].GetFrameScore();
+			bool isCurrentFrame=(frameIndex==scoreData._CurrentFrameNumber);
+			bool isLastFrame=(frameIndex==frameCount-1);
+			int currentFrameScore=scoreData._FrameScores[frameIndex].GetFrameScore();
 
 			// Frames after the current one keep the blanks from ResetAllText.
-			if(loop>scoreData._CurrentFrameNumber)
+			if(frameIndex>scoreData._CurrentFrameNumber)
 				continue;
 			else if(isLastFrame==true)
 			{//------------------LAST FRAME
@@ -61,7 +61,7 @@ public class ScoreCard : MonoBehaviour
 					// A chance box is filled only once _CurrentChanceNumber has passed it.
 					if(scoreData._CurrentChanceNumber>0)
 					{//Set first chanceText
-						scoreT1=string.Concat(string.Empty,chance1);
+						scoreT1=chance1.ToString();
 						if(chance1==0)
 						{
 							scoreT1="-";
@@ -74,7 +74,7 @@ public class ScoreCard : MonoBehaviour
 					
 					if(scoreData._CurrentChanceNumber>1)
 					{//Set second chanceText
-						scoreT2=string.Concat(string.Empty,chance2);
+						scoreT2=chance2.ToString();
 						if(chance2==0)
 						{
 							scoreT2="-";
@@ -92,7 +92,7 @@ public class ScoreCard : MonoBehaviour
 				}
 				else
 				{//SHOW STRIKE SPARE OR ACTUAL SCORE
-					scoreT1=string.Concat(string.Empty,chance1);
+					scoreT1=chance1.ToString();
 					if(chance1==0)
 					{
 						scoreT1="-";
@@ -102,7 +102,7 @@ public class ScoreCard : MonoBehaviour
 						scoreT1="x";
 					}
 	
-					scoreT2=string.Concat(string.Empty,chance2);
+					scoreT2=chance2.ToString();
 					if(chance2==0)
 					{
 						scoreT2="-";
@@ -116,7 +116,7 @@ public class ScoreCard : MonoBehaviour
 						scoreT2="/";
 					}
 					
-					scoreTB=string.Concat(string.Empty,bonusChance);
+					scoreTB=bonusChance.ToString();
 					// A zero bonus shows "-" only when the bonus roll is active, and blank
 					// otherwise.
 					if(bonusChance==0)
@@ -136,7 +136,7 @@ public class ScoreCard : MonoBehaviour
 					// 10 and a bonus of 7 give 137.
 					finalScore+=currentFrameScore+bonusChance;
 					
-					scoreFrame=string.Concat(string.Empty,finalScore);
+					scoreFrame=finalScore.ToString();
 					
 				}
 			}
@@ -144,7 +144,7 @@ public class ScoreCard : MonoBehaviour
 			{//---------------------CURRENT FRAME
 				if(scoreData._CurrentChanceNumber>0)
 				{//Set first chanceText
-					scoreT1=string.Concat(string.Empty,chance1);
+					scoreT1=chance1.ToString();
 					if(chance1==0)
 					{
 						scoreT1="-";
@@ -162,7 +162,7 @@ public class ScoreCard : MonoBehaviour
 			}
 			else
 			{//--------------OTHER FRAMES
-				scoreT1=string.Concat(string.Empty,chance1);
+				scoreT1=chance1.ToString();
 				if(chance1==10)
 				{
 					scoreT1=string.Empty;
@@ -175,7 +175,7 @@ public class ScoreCard : MonoBehaviour
 						scoreT1="-";
 					}
 					
-					scoreT2=string.Concat(string.Empty,chance2);
+					scoreT2=chance2.ToString();
 					if(chance2==0)
 					{
 						scoreT2="-";
@@ -189,7 +189,7 @@ public class ScoreCard : MonoBehaviour
 				// GetFrameScore is added as-is. The card applies no strike or spare bonus itself.
 				finalScore+=currentFrameScore;
 				
-				scoreFrame=string.Concat(string.Empty,finalScore);
+				scoreFrame=finalScore.ToString();
 				
 			}
 
@@ -198,7 +198,7 @@ public class ScoreCard : MonoBehaviour
 			// This is written on every frame. Only the completed last frame sets it, and that
 			// frame runs last, so its value stays.
 			SetBonusScore(scoreTB);
-			SetFrameScore(loop,scoreFrame);
+			SetFrameScore(frameIndex,scoreFrame);
 
 			_FinalScore=finalScore;
 

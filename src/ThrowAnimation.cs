@@ -58,8 +58,8 @@ public class ThrowAnimation : MonoBehaviour
                                                                                             fadeOutSpawn, resetPosition);
 
         // No completion callback is needed; the final CCallFunc step does the cleanup.
-        mActionSet = CActionSet.CreateWithMainAction(mainSequence, null, CAnimationFramework.CAction.eActionUpdateMode.Update,
-                                                                     CAnimationFramework.CAction.eActionTimeMode.FPSDependant);
+        mActionSet = CActionSet.CreateWithMainAction(mainSequence, null, eActionUpdateMode.Update,
+                                                                     eActionTimeMode.FPSDependant);
 
         CSharedActionsHandler.Instance.RunActionSet(mActionSet);
     }

@@ -15,18 +15,18 @@ public class TrialAnimation : MonoBehaviour
     	Transform selfTransform = transform;
     	
 		// Make pin move sequence
-    	CAnimationFramework.CAction.CMoveTo moveAction =  CAnimationFramework.CAction.CMoveTo.Move(selfTransform, new Vector3(10, 0.0f, 0.0f), 5, true);
+    	CMoveTo moveAction =  CMoveTo.Move(selfTransform, new Vector3(10, 0.0f, 0.0f), 5, true);
     	
     	// Make pin scale sequence
-		CAnimationFramework.CAction.CScaleTo scaleAction =  CAnimationFramework.CAction.CScaleTo.Scale(selfTransform, new Vector3(2.0f, 2.0f, 2.0f), 5, true);
+		CScaleTo scaleAction =  CScaleTo.Scale(selfTransform, new Vector3(2.0f, 2.0f, 2.0f), 5, true);
 		
 		// Make pin rotation sequence
-		CAnimationFramework.CAction.CRotateTo rotateAction =  CAnimationFramework.CAction.CRotateTo.Rotate(selfTransform, new Vector3(180.0f, 0, 180.0f), 5, true, false);
+		CRotateTo rotateAction =  CRotateTo.Rotate(selfTransform, new Vector3(180.0f, 0, 180.0f), 5, true, false);
     	
 		// Spawn actions
-		CAnimationFramework.CAction.CSpawnAction allActions = CAnimationFramework.CAction.CSpawnAction.SpawnWithActions(new CAnimationFramework.CAction.CAction[] {moveAction, scaleAction, rotateAction});
+		CSpawnAction allActions = CSpawnAction.SpawnWithActions(moveAction, scaleAction, rotateAction);
 		// Null means no callback when the set finishes.
-		CAnimationFramework.CAction.CActionSet actionSet = CAnimationFramework.CAction.CActionSet.CreateWithMainAction(allActions, null, eActionUpdateMode.Update, eActionTimeMode.FPSIndependant);
+		CActionSet actionSet = CActionSet.CreateWithMainAction(allActions, null, eActionUpdateMode.Update, eActionTimeMode.FPSIndependant);
 	   	
 		// Finally run the action set
 		CSharedActionsHandler.Instance.RunActionSet(actionSet);

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using CAnimationFramework.CAction;
-using CAction = CAnimationFramework.CAction;
 
 /// <summary>
 /// Game mode for trick shots: each level must be cleared in one throw by knocking down every normal
@@ -22,7 +21,7 @@ public class TrickShotHandler:GameModeHandler
     private DisplayCheering mDisplayCheering;
     private eHandlerState meState;
     private bool mbSkip = false;
-    private int tPinNumber;
+    private int miPinNumber;
 
     /// <summary>
     /// Builds the handler on a new GameObject with an XMLReadData beside it; LoadLevel later looks
@@ -33,7 +32,7 @@ public class TrickShotHandler:GameModeHandler
         GameObject tModeObject = new GameObject();
         tModeObject.name = "TrickShotHandler";
 
-        XMLReadData tReadData = tModeObject.AddComponent<XMLReadData>();
+        tModeObject.AddComponent<XMLReadData>();
 
         return tModeObject.AddComponent<TrickShotHandler>();
     }
@@ -124,9 +123,9 @@ public class TrickShotHandler:GameModeHandler
     {
         // A 0.1 second delay is waited out after the pins report settled, and only then are fallen
         // and standing pins read.
-        CAction.CDelayTime tDelayTime = CAction.CDelayTime.Delay(0.1f);
-        CAction.CActionSet tActionSet = CAction.CActionSet.CreateWithMainAction(tDelayTime, CheckWhatToDoNext,CAction.eActionUpdateMode.Update,CAction.eActionTimeMode.FPSDependant);
-        CAction.CSharedActionsHandler.Instance.RunActionSet(tActionSet);
+        CDelayTime tDelayTime = CDelayTime.Delay(0.1f);
+        CActionSet tActionSet = CActionSet.CreateWithMainAction(tDelayTime, CheckWhatToDoNext,eActionUpdateMode.Update,eActionTimeMode.FPSDependant);
+        CSharedActionsHandler.Instance.RunActionSet(tActionSet);
     }
 
     //**********************
@@ -137,34 +136,34 @@ public class TrickShotHandler:GameModeHandler
         List<Pin> tFallenPins = mPinSetterHandler.GetPinSetter(_CurrentPlayer).GetFallenPins();
         List<Pin> tUnFallenPins = mPinSetterHandler.GetPinSetter(_CurrentPlayer).GetUnFallenPins();
 
-        // Despite its name, this flag means the throw failed: either the red pin fell, or some
-        // normal pin is still standing.
-        bool tFoundRedPin = false;
+        // This flag means the throw failed: either the red pin fell, or some normal pin is still
+        // standing.
+        bool tThrowFailed = false;
         for(int i=0;i<tFallenPins.Count;i++)
         {
             if(tFallenPins[i]._PinType == ePinType.Red)
             {
-                tFoundRedPin = true;
+                tThrowFailed = true;
                 break;
             }
         }
 
         // The standing-pin scan runs only when the red pin survived, because a fallen red pin
         // already fails the throw.
-        if(!tFoundRedPin)
+        if(!tThrowFailed)
         {
             for (int i = 0; i < tUnFallenPins.Count; i++)
             {
                 if (tUnFallenPins[i]._PinType == ePinType.Normal)
                 {
-                    tFoundRedPin = true;
+                    tThrowFailed = true;
                     break;
                 }
             }
         }
 
         // A failed throw repeats the same level with a fresh layout and no change to PlayerPrefs.
-        if (tFoundRedPin)
+        if (tThrowFailed)
         {
             // Range(0, 2) with ints gives 0 or 1, so each of the two pin views is picked about
             // half the time.
@@ -229,8 +228,8 @@ public class TrickShotHandler:GameModeHandler
             // The BallLocked key is built from the 0-based index of the next level; for next level
             // 6 it is BallLocked + 5, the same index passed to CreatePlayer below. A missing key
             // counts as locked, as the ball pickers read it.
-            int tBallLockedLevel=PlayerPrefs.GetInt(Common.BallLocked+(tTrickShotLevelNext-1),1);
-            if(tBallLockedLevel==1)
+            int tBallLocked=PlayerPrefs.GetInt(Common.BallLocked+(tTrickShotLevelNext-1),1);
+            if(tBallLocked==1)
             {
                 PlayerPrefs.SetInt(Common.BallLocked+(tTrickShotLevelNext-1), 0);
             }
@@ -419,19 +418,19 @@ public class TrickShotHandler:GameModeHandler
 
     /// <summary>
     /// Called by XMLReadData while a level loads. Names other than "Pin" and "RedPin" are ignored;
-    /// each created pin takes the next number from tPinNumber.
+    /// each created pin takes the next number from miPinNumber.
     /// </summary>
     public void CreateObject(string name, Vector3 position)
     {
         if (name == "Pin")
         {
-            mPinSetterHandler.GetPinSetter(0).CreatePin(ePinType.Normal, position, new Vector3(0,0,0),tPinNumber);
-            tPinNumber++;
+            mPinSetterHandler.GetPinSetter(0).CreatePin(ePinType.Normal, position, new Vector3(0,0,0),miPinNumber);
+            miPinNumber++;
         }
         else if (name == "RedPin")
         {
-            mPinSetterHandler.GetPinSetter(0).CreatePin(ePinType.Red, position, new Vector3(0, 0, 0), tPinNumber);
-            tPinNumber++;
+            mPinSetterHandler.GetPinSetter(0).CreatePin(ePinType.Red, position, new Vector3(0, 0, 0), miPinNumber);
+            miPinNumber++;
         }
     }
 }

@@ -20,8 +20,8 @@ public class XMLReadData : MonoBehaviour
 		xmlDoc.XmlResolver = null;
 		xmlDoc.LoadXml(txtAsset.text);
 				
-		XmlNode xns = xmlDoc.DocumentElement;
-		XmlNodeList nodelist = xns.ChildNodes;
+		XmlNode root = xmlDoc.DocumentElement;
+		XmlNodeList nodelist = root.ChildNodes;
 	
 		XmlNode leveldata = null;
 		for(int i=0;i<nodelist.Count;i++)
@@ -44,12 +44,12 @@ public class XMLReadData : MonoBehaviour
 			// at next siblings.
 			if(objectData.FirstChild.Name == "Element")
 			{
-				XmlAttributeCollection Attr = GetAttributes(objectData.FirstChild);
-				string name      = Attr.GetNamedItem("Name").Value;
+				XmlAttributeCollection attributes = GetAttributes(objectData.FirstChild);
+				string name      = attributes.GetNamedItem("Name").Value;
 				// The bundled data always uses a dot as decimal separator, whatever the device's locale.
-				Vector3 pos = new Vector3(float.Parse(Attr.GetNamedItem("x").Value, CultureInfo.InvariantCulture), 
-				                            float.Parse(Attr.GetNamedItem("y").Value, CultureInfo.InvariantCulture), 
-				                            float.Parse(Attr.GetNamedItem("z").Value, CultureInfo.InvariantCulture)) ;		
+				Vector3 pos = new Vector3(float.Parse(attributes.GetNamedItem("x").Value, CultureInfo.InvariantCulture), 
+				                            float.Parse(attributes.GetNamedItem("y").Value, CultureInfo.InvariantCulture), 
+				                            float.Parse(attributes.GetNamedItem("z").Value, CultureInfo.InvariantCulture)) ;		
 					
 				objectData = objectData.FirstChild;
 					
@@ -63,11 +63,11 @@ public class XMLReadData : MonoBehaviour
 			{
 				if(objectData.NextSibling.Name == "Element")
 				{
-					XmlAttributeCollection Attr = GetAttributes(objectData.NextSibling);
-					string name      = Attr.GetNamedItem("Name").Value;
-					Vector3 pos = new Vector3(float.Parse(Attr.GetNamedItem("x").Value, CultureInfo.InvariantCulture), 
-																  float.Parse(Attr.GetNamedItem("y").Value, CultureInfo.InvariantCulture), 
-																  float.Parse(Attr.GetNamedItem("z").Value, CultureInfo.InvariantCulture)) ;		
+					XmlAttributeCollection attributes = GetAttributes(objectData.NextSibling);
+					string name      = attributes.GetNamedItem("Name").Value;
+					Vector3 pos = new Vector3(float.Parse(attributes.GetNamedItem("x").Value, CultureInfo.InvariantCulture), 
+																  float.Parse(attributes.GetNamedItem("y").Value, CultureInfo.InvariantCulture), 
+																  float.Parse(attributes.GetNamedItem("z").Value, CultureInfo.InvariantCulture)) ;		
 					
 					objectData = objectData.NextSibling;
 					
@@ -83,7 +83,6 @@ public class XMLReadData : MonoBehaviour
 		
 	XmlAttributeCollection GetAttributes (XmlNode node)
 	{
-		XmlAttributeCollection Attr = node.Attributes;
-		return Attr;
+		return node.Attributes;
 	}	
 }
