@@ -66,7 +66,7 @@ public class HUDCheering : MenuItemManager
         // elastic shrink back to zero.
         CAction msgSequence = CSequence.SequenceWithActions(msgEaseScaleUpAction, msgEaseScaleDownAction);
 
-        mMessageAnimationSet = CActionSet.CreateWithMainAction(msgSequence, MessageAnimationComplete, CAnimationFramework.CAction.eActionUpdateMode.Update, CAnimationFramework.CAction.eActionTimeMode.FPSDependant);
+        mMessageAnimationSet = CActionSet.CreateWithMainAction(msgSequence, MessageAnimationComplete, eActionUpdateMode.Update, eActionTimeMode.FPSDependant);
         CSharedActionsHandler.Instance.RunActionSet(mMessageAnimationSet);
 
         switch (ptype)
